@@ -1,0 +1,94 @@
+using UnityEngine;
+
+namespace MyMotoSecondState
+{
+    /// <summary>
+    /// 左攻击
+    /// </summary>
+    public class AttackLeft : State<MyMoto>
+    {
+        public AttackLeft(MyMoto owner)
+        {
+            // 复位当前状态
+            this.m_pOwner = owner;
+        }
+
+        public override void Enter()
+        {
+            //==============================================================
+            if (m_pOwner.m_nWeaponID == 19)
+            {
+                SoundManger.m_playOneShot(Comm.SOUND_WEAPONATTACK1, 0.5f);
+            }
+            else if (m_pOwner.m_nWeaponID == 20)
+            {
+                SoundManger.m_playOneShot(Comm.SOUND_WEAPONATTACK2, 0.5f);
+            }
+            else if (m_pOwner.m_nWeaponID == 27)
+            {
+                SoundManger.m_playOneShot(Comm.SOUND_WEAPONATTACK3, 0.5f);
+            }
+            else if (m_pOwner.m_nWeaponID == 28)
+            {
+                SoundManger.m_playOneShot(Comm.SOUND_WEAPONATTACK4, 0.5f);
+            }
+            else if (m_pOwner.m_nWeaponID == 29)
+            {
+                SoundManger.m_playOneShot(Comm.SOUND_WEAPONATTACK5, 0.5f);
+            }
+            else if (m_pOwner.m_nWeaponID == 30)
+            {
+                SoundManger.m_playOneShot(Comm.SOUND_WEAPONATTACK6, 0.5f);
+            }
+            //==============================================================
+
+            m_pOwner.m_eSecondStatus = STATUS.ATTACK_LEFT;
+
+            m_nTick = 1;
+            m_nTime = 0.0f;
+            m_nTimeMax = 0.4f;
+
+            m_pOwner.m_MotoDriver.CrossFade("Player1_Attack_Left");
+            m_pOwner.m_MotoWeapon1.SetActive(true);
+            m_pOwner.m_meleeWeaponTrail1.Emit = true;
+            m_pOwner.m_meleeWeaponTrail1.SetTrailActive(true);
+            m_pOwner.m_MotoWeapon3.SetActive(false);
+        }
+
+
+        public override void Execute(float nTime)
+        {
+            if (m_nTick == 1)
+            {
+                if (m_pOwner.m_TargetMoto != null)
+                {
+                    m_pOwner.m_TargetMoto.m_ChangeToHit();
+                    m_pOwner.m_TargetMoto.m_SetHP(m_pOwner.m_nWeaponID);
+                }
+                m_nTick = 2;
+            }
+            else if (m_nTick == 2)
+            {
+                m_nTime += nTime;
+                if (m_nTime >= m_nTimeMax)
+                {
+                    if (m_pOwner.m_MotoWeapon1 != null)
+                        m_pOwner.m_MotoWeapon1.SetActive(false);
+                    m_pOwner.m_meleeWeaponTrail1.Emit = false;
+                    m_pOwner.m_meleeWeaponTrail1.SetTrailActive(false);
+                    m_pOwner.m_MotoWeapon3.SetActive(true);
+                    m_pOwner.m_MotoDriver.CrossFade("Player1_Ride");
+
+                    m_pOwner.m_ChangeToSecondIdle();
+                    m_nTick = -1;
+                }
+            }
+        }
+
+
+        public override void Exit()
+        {
+
+        }
+    }
+}

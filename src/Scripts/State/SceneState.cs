@@ -15,7 +15,7 @@ namespace SceneState {
 
         public override void Enter() {
             
-            m_pOwner.m_eStatus = Scene.STATUS.NONE;
+            m_pOwner.m_eStatus = SceneState.STATUS.NONE;
         }
 
        public override void Execute( float nTime ) { 
@@ -43,7 +43,7 @@ namespace SceneState {
 
         public override void Enter() {
             
-            m_pOwner.m_eStatus = Scene.STATUS.CREATE;
+            m_pOwner.m_eStatus = SceneState.STATUS.CREATE;
 
             this.m_nTick = 1;
             this.m_nTime = 0;
@@ -224,7 +224,7 @@ namespace SceneState {
 
         public override void Enter() {
             
-            m_pOwner.m_eStatus = Scene.STATUS.RACE;
+            m_pOwner.m_eStatus = SceneState.STATUS.RACE;
 
             Debug.Log("Scene 进入/比赛状态: " + m_pOwner.ToString());
 
@@ -271,7 +271,7 @@ namespace SceneState {
 
         public override void Enter() {
             
-            m_pOwner.m_eStatus = Scene.STATUS.SLOW;
+            m_pOwner.m_eStatus = SceneState.STATUS.SLOW;
             this.m_nTick = 1;
             this.m_nTime = 0f;
             this.m_nTimeMax = 1.0f;
@@ -338,7 +338,7 @@ namespace SceneState {
 
         public override void Enter() {
 
-            m_pOwner.m_eStatus = Scene.STATUS.STOP;
+            m_pOwner.m_eStatus = SceneState.STATUS.STOP;
 
             Debug.LogError("Scene 进入停止状态: " + m_pOwner.ToString());
 
@@ -406,7 +406,7 @@ namespace SceneState {
 
         public override void Enter() {
             
-            m_pOwner.m_eStatus = Scene.STATUS.END;
+            m_pOwner.m_eStatus = SceneState.STATUS.END;
 
             Debug.Log("Scene 进入结束状态: " + m_pOwner.ToString());
 

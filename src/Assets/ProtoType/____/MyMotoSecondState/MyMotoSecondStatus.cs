@@ -1,0 +1,12 @@
+namespace MyMotoSecondState
+{
+    public enum STATUS
+    {
+        NONE,
+        IDLE,
+        ATTACK_LEFT,
+        ATTACK_RIGHT,
+        ATTACK_FORWARD,
+        ATTACK_MISSILE,
+    }
+}

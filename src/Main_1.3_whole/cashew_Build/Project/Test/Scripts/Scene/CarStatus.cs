@@ -1,0 +1,13 @@
+namespace CarState
+{
+    public enum STATUS
+    {
+        NONE,
+        CREATE,
+        IDLE,
+        WALK,
+        STOP,
+        DEATH,
+        EJECT,
+    }
+}

@@ -1,0 +1,12 @@
+namespace SceneState
+{
+    public enum STATUS
+    {
+        NONE,
+        CREATE,
+        RACE,
+        SLOW,
+        STOP,
+        END,
+    }
+}

@@ -1,0 +1,11 @@
+namespace AiMotoDeathSecondState
+{
+    public enum STATUS
+    {
+        NONE,
+        IDLE,
+        ATTACK_LEFT,
+        ATTACK_RIGHT,
+        ATTACK_FORWARD,
+    }
+}

@@ -1,0 +1,13 @@
+namespace AiMotoDeathState
+{
+    public enum STATUS
+    {
+        NONE,
+        CREATE,
+        WALK,
+        STOP,
+        DEATH,
+        FOLLOW,
+        RESET,
+    }
+}

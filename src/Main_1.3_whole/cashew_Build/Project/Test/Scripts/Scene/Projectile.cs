@@ -1,6 +1,7 @@
 using UnityEngine;
 
-//击飞：车手、摩托或汽车被撞出赛道后，按抛物线飞出并翻滚，直到组件被移除或对象被隐藏
+//击飞：车手、摩托或汽车被撞出赛道后，按抛物线飞出(车手和汽车翻滚)，直到组件被移除或对象被隐藏
+//车手是摩托的子节点，随摩托一起飞出，他的速度是相对摩托的
 public class Projectile : MonoBehaviour
 {
 	private bool m_bEject = false;
@@ -10,25 +11,25 @@ public class Projectile : MonoBehaviour
 	//被武器击落的车手
 	public void m_EjectPlayerByWeapon()
 	{
-		m_Eject(Vector3.up * 6f - transform.forward * 3f, 360f);
+		m_Eject(Vector3.up * 5f - transform.forward * 3f, 360f);
 	}
 
 	//被武器击飞的摩托，dir为远离摄像机的方向
 	public void m_EjectAiMotoDeathByWeapon(Vector3 dir)
 	{
-		m_Eject(dir.normalized * 10f, 180f);
+		m_Eject(dir.normalized * 10f, 0f);
 	}
 
 	//被导弹炸飞的车手
 	public void m_EjectPlayerByMissile()
 	{
-		m_Eject(Vector3.up * 12f - transform.forward * 3f, 720f);
+		m_Eject(Vector3.up * 6f - transform.forward * 3f, 720f);
 	}
 
 	//被导弹炸飞的摩托
 	public void m_EjectAiMotoDeathByMissile()
 	{
-		m_Eject(Vector3.up * 10f + transform.forward * 5f, 360f);
+		m_Eject(Vector3.up * 10f + transform.forward * 5f, 0f);
 	}
 
 	//被撞飞的汽车

@@ -61,6 +61,7 @@ public class UIWeapon : MonoBehaviour {
            if (m_Client.m_nPlayerBase.m_WeaponIsBuy[i] == 0)
            {
                BuyObjs[i].GetComponent<UIGameEvent>().onClick = new UIGameEvent.VoidDelegate(m_Buy_Event);
+               BuyObjs[i].GetComponent<UIGameEvent>().m_nIndex = i;
                BuyObjs[i].SetActive(true);
 
            }
@@ -69,6 +70,7 @@ public class UIWeapon : MonoBehaviour {
                EquipObjs[i].SetActive(true);
            }
            EquipObjs[i].GetComponent<UIGameEvent>().onClick = new UIGameEvent.VoidDelegate(m_Equip_Event);
+           EquipObjs[i].GetComponent<UIGameEvent>().m_nIndex = i;
        }
        m_Grid = m_Win.transform.Find("List").Find("ItemList").Find("Grid").gameObject;
        if(m_Client.m_nPlayerBase.m_WeaponIsBuy[0]==1)

@@ -13,6 +13,10 @@ public class StartTests
             Assert.Equal("0", game.Label("UI Root/Anchor/UIPublicPanel/Info/gold"));
             Assert.Equal(game.Base.m_nMaxPhyscil + "/" + game.Base.m_nMaxPhyscil, game.Label("UI Root/Anchor/UIPublicPanel/Info/Physical/count"));
             Assert.False(game.Active("UI Root/Anchor/RevivePanel"));
+            Assert.False(game.Active("UI Root/Anchor/LoadPanel"));
+            Assert.Equal(game.Client.m_RoadTemplateManager.m_List.Count, game.Base.m_lLevelItems.Count);
+            Assert.Equal(1, game.Base.m_lLevelItems.FindAll(l => l.m_nState == (int)LevelItem.LevelState.eOpen).Count);
+            Assert.Equal((int)LevelItem.LevelState.eOpen, game.Base.m_lLevelItems[0].m_nState);
         }
     }
 }

@@ -38,6 +38,7 @@ public class Player
             case "text":
                 {
                     int space = rest.IndexOf(' ');
+                    while (space >= 0 && Find(rest.Substring(0, space)) == null) space = rest.IndexOf(' ', space + 1);
                     GameObject go = FindOrSay(space < 0 ? rest : rest.Substring(0, space));
                     if (go != null) go.GetComponent<UILabel>().text = space < 0 ? "" : rest.Substring(space + 1);
                     break;

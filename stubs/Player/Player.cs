@@ -72,7 +72,7 @@ public class Player
         if (down && up) go.SendMessage("OnClick");
     }
 
-    /// <summary>An object by its full path from its root, "UI Root/Anchor/MainPanel/start".</summary>
+    /// <summary>An object by its full path from its root, "UI Root/Anchor/MainPanel/start"; of same-named siblings, an active one.</summary>
     public static GameObject Find(string path)
     {
         string[] parts = path.Split('/');
@@ -80,7 +80,7 @@ public class Player
         {
             Transform t = root.transform;
             for (int i = 1; i < parts.Length && t != null; i++)
-                t = t.Cast<Transform>().FirstOrDefault(c => c.name == parts[i]);
+                t = t.Cast<Transform>().Where(c => c.name == parts[i]).OrderBy(c => c.gameObject.activeSelf ? 0 : 1).FirstOrDefault();
             if (t != null) return t.gameObject;
         }
         return null;

@@ -62,7 +62,12 @@ namespace UnityEngine
 
         // ---- components ----
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(string className) { return AddComponent(PlayerLoop.FindType(className)); }
+        public Component AddComponent(string className)
+        {
+            Type type = PlayerLoop.FindType(className);
+            if (type == null) { Debug.LogError("AddComponent asking for invalid class name: " + className); return null; }
+            return AddComponent(type);
+        }
         public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);

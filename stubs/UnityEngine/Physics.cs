@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's physics: rays against the enabled BoxColliders of the live objects
 // (placeholders hold no collider), and a Rigidbody that moves its object by the forces it is given.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -61,9 +63,13 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             bool found = false;
-            foreach (GameObject go in PlayerLoop.LiveObjects())
+            Stack<GameObject> open = new Stack<GameObject>(Enumerable.Reverse(PlayerLoop.s_Roots));
+            while (open.Count > 0)
             {
-                if (go.m_Placeholder || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                GameObject go = open.Pop();
+                if (!go.m_ActiveSelf || go.m_Destroyed || go.m_Asset) continue;
+                for (int i = go.transform.m_Children.Count - 1; i >= 0; i--) open.Push(go.transform.m_Children[i].gameObject);
+                if (go.m_Placeholder || (layerMask & (1 << go.layer)) == 0) continue;
                 foreach (Component c in go.m_Components)
                 {
                     BoxCollider box = c as BoxCollider;

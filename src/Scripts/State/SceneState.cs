@@ -429,7 +429,7 @@ namespace SceneState {
                         m_pOwner.m_nRank = Comm.RANK_LEVEL_FOUR;
                     }
                     else {
-
+                        m_pOwner.m_nRank = Comm.RANK_LEVEL_FOUR;
                         for ( int i = 0; i < m_pOwner.m_Template.m_nLimit_Time.Length; ++i ) {
                             if ( m_pOwner.m_Template.m_nLimit_Time[i] >= (int)m_pOwner.m_fCurrenTime ) {
                                 m_pOwner.m_nRank = i + 1;

@@ -65,10 +65,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random s_Random = new System.Random(12345);
-        public static void InitState(int seed) { s_Random = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
-        public static float value { get { return (float)s_Random.NextDouble(); } }
     }
 
     public static class Handheld
@@ -140,7 +138,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteAll() { Values.Clear(); Save(); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }

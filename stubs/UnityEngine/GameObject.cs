@@ -44,7 +44,6 @@ namespace UnityEngine
                 return p == null || p.gameObject.activeInHierarchy;
             }
         }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {
@@ -166,7 +165,7 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy || go.name != parts[0]) continue;
                 Transform t = go.m_Transform;
-                for (int i = 1; i < parts.Length && t != null; i++) t = t.FindChild(parts[i]);
+                for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             GameObject newest = PlayerLoop.NewestPlaceholder();

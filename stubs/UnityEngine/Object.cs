@@ -39,7 +39,6 @@ namespace UnityEngine
             t.rotation = rotation;
             return o;
         }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -58,7 +57,6 @@ namespace UnityEngine
                         if (type.IsInstanceOfType(c) && c) return c;
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
     }
 
     public class Component : Object
@@ -67,7 +65,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
@@ -76,14 +73,9 @@ namespace UnityEngine
         public Camera camera { get { return GetComponent<Camera>(); } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string method) { m_GameObject.SendMessage(method); }
-        public void SendMessage(string method, object value) { m_GameObject.SendMessage(method, value); }
     }
 
     public class Behaviour : Component
@@ -110,14 +102,9 @@ namespace UnityEngine
         {
             PlayerLoop.s_Invokes.Add(new PlayerLoop.Invocation { m_Owner = this, m_Method = method, m_Due = Time.time + time, m_Rate = repeatRate });
         }
-        public void CancelInvoke() { PlayerLoop.s_Invokes.RemoveAll(i => i.m_Owner == (object)this); }
         public void CancelInvoke(string method)
         {
             PlayerLoop.s_Invokes.RemoveAll(i => i.m_Owner == (object)this && i.m_Method == method);
-        }
-        public bool IsInvoking(string method)
-        {
-            return PlayerLoop.s_Invokes.Exists(i => i.m_Owner == (object)this && i.m_Method == method);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -127,14 +114,6 @@ namespace UnityEngine
             c.Step();
             return c;
         }
-        public Coroutine StartCoroutine(string method)
-        {
-            MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopAllCoroutines() { foreach (Coroutine c in PlayerLoop.s_Coroutines) if (c.m_Owner == this) c.m_Done = true; }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics: rays against the enabled BoxColliders of the live objects
-// (placeholders hold no collider), and a Rigidbody that moves its object by the forces it is given.
+// (placeholders hold no collider), and a Rigidbody that keeps the forces it is given.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,9 +93,8 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity = Vector3.zero;
-        public float mass = 1f;
-        public bool isKinematic, useGravity = true;
-        public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
+        /// <summary>The forces given so far (nothing is simulated).</summary>
+        public Vector3 m_Force = Vector3.zero;
+        public void AddForce(Vector3 force) { m_Force += force; }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Material : Object
     {
         Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string property, Color value) { m_Colors[property] = value; }
         public Color GetColor(string property) { Color c; return m_Colors.TryGetValue(property, out c) ? c : Color.white; }
     }
@@ -61,7 +60,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f;
     }
 
     public class Animation : Behaviour
@@ -70,7 +68,6 @@ namespace UnityEngine
         public string m_Clip;
         public void CrossFade(string animation) { m_Clip = animation; }
         public bool Play(string animation) { m_Clip = animation; return true; }
-        public bool IsPlaying(string animation) { return m_Clip == animation; }
     }
 
     public class ParticleSystem : Component
@@ -85,15 +82,13 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute;
+        public bool loop;
         public float volume = 1f;
-        /// <summary>The clip last played once over the source.</summary>
-        public AudioClip m_LastOneShot;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip oneShot) { m_LastOneShot = oneShot; }
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 
     public class TextAsset : Object

@@ -30,6 +30,29 @@ public sealed class Game : IDisposable
         Type("frames 2");
     }
 
+    /// <summary>A first start, then a restart with both tutorials done, the free gift taken, the first moto
+    /// owned, the gold given and what <paramref name="seed"/> saves.</summary>
+    public static Game AfterTutorials(int gold = 0, Action seed = null)
+    {
+        Game game = new Game();
+        PlayerPrefs.SetInt("moto_currency_gold", gold);
+        PlayerPrefs.SetInt("moto_tutroial_index", 1);
+        PlayerPrefs.SetInt("moto_tutroialupdate_index", 1);
+        PlayerPrefs.SetInt("moto_free_gift", 1);
+        PlayerPrefs.SetString("moto_ite0", "1,2,1,0");
+        if (seed != null) seed();
+        game.Start();
+        return game;
+    }
+
+    /// <summary>From the main menu (which shows the next moto): back to the owned one, start, the level on
+    /// the map, the item shop's start, then the frames.</summary>
+    public void StartRace(int level, int frames)
+    {
+        Type("click UI Root/Anchor/MainPanel/font", "click UI Root/Anchor/MainPanel/start", "frames 2",
+            "click UI Root/Anchor/MapPanel/Level" + level, "frames 2", "click UI Root/Anchor/BuyItemPanel/StarGame", "frames " + frames);
+    }
+
     /// <summary>Types the commands and gives back what the player printed.</summary>
     public string Type(params string[] commands)
     {

@@ -11,15 +11,8 @@ public class MainMenuTests
     static Game Menu(int gold, string sdk = null, string answer = null)
     {
         if (sdk != null) Environment.SetEnvironmentVariable("SDK_" + sdk, answer);
-        Game game = new Game();
-        PlayerPrefs.SetInt("moto_currency_gold", gold);
-        PlayerPrefs.SetInt("moto_tutroial_index", 1);
-        PlayerPrefs.SetInt("moto_tutroialupdate_index", 1);
-        PlayerPrefs.SetInt("moto_free_gift", 1);
-        PlayerPrefs.SetString("moto_ite0", "1,2,1,0");
-        try { game.Start(); }
+        try { return Game.AfterTutorials(gold); }
         finally { if (sdk != null) Environment.SetEnvironmentVariable("SDK_" + sdk, null); }
-        return game;
     }
 
     static string Sprite(Game game, string path) { return game.Find(path).GetComponent<UISprite>().spriteName; }

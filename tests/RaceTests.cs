@@ -8,16 +8,12 @@ public class RaceTests
     /// <summary>Both tutorials done, moto 1 owned, the level open: main menu start -> map -> level -> item shop start.</summary>
     static Game Race(int level, int gold = 5000, int frames = 12, int[] items = null)
     {
-        Game game = new Game();
-        PlayerPrefs.SetInt("moto_tutroial_index", 1);
-        PlayerPrefs.SetInt("moto_tutroialupdate_index", 1);
-        PlayerPrefs.SetInt("moto_free_gift", 1);
-        PlayerPrefs.SetInt("moto_currency_gold", gold);
-        PlayerPrefs.SetInt("moto_items_count_ 0", 2);
-        PlayerPrefs.SetInt("moto_items_count_ 3", 2);
-        PlayerPrefs.SetString("moto_ite0", "1,1,1,0");
-        for (int i = 1; i <= level; i++) PlayerPrefs.SetString("moto_levelItem" + (i - 1), i + ",0,0,0,0");
-        game.Start();
+        Game game = Game.AfterTutorials(gold, () =>
+        {
+            PlayerPrefs.SetInt("moto_items_count_ 0", 2);
+            PlayerPrefs.SetInt("moto_items_count_ 3", 2);
+            for (int i = 1; i <= level; i++) PlayerPrefs.SetString("moto_levelItem" + (i - 1), i + ",0,0,0,0");
+        });
         if (items != null)
         {   // the item path that the map's item prefab holds
             RoadTemplate t = game.Base.m_lLevelItems[level - 1].m_nTemplate;
@@ -28,8 +24,7 @@ public class RaceTests
             for (int i = 0; i < items.Length; i++) { path.nodes.Add(new Vector3(0, 0, 10 * i)); path.itemIds.Add(items[i]); }
             go.SetActive(true);
         }
-        game.Type("click UI Root/Anchor/MainPanel/font", "click UI Root/Anchor/MainPanel/start", "frames 2",
-            "click UI Root/Anchor/MapPanel/Level" + level, "frames 2", "click UI Root/Anchor/BuyItemPanel/StarGame", "frames " + frames);
+        game.StartRace(level, frames);
         return game;
     }
 

@@ -80,21 +80,15 @@ public class TutorialTests
     /// <summary>First start, then both tutorials marked done, the first moto owned and level states set; restarted.</summary>
     static Game AfterTutorial(params int[] levelStates)
     {
-        Game game = new Game();
-        game.Base.m_lMotaItmes[0].m_nState = 2;
-        game.Base.SaveMotoItem();
-        for (int i = 0; i < levelStates.Length; i++) game.Base.m_lLevelItems[i].m_nState = levelStates[i];
-        game.Base.SaveMapLevel();
-        PlayerPrefs.SetInt("moto_tutroial_index", 1);
-        PlayerPrefs.SetInt("moto_tutroialupdate_index", 1);
-        game.Start();
-        return game;
+        return Game.AfterTutorials(0, () =>
+        {
+            for (int i = 0; i < levelStates.Length; i++) PlayerPrefs.SetString("moto_levelItem" + i, (i + 1) + "," + levelStates[i] + ",0,0,0");
+        });
     }
 
     static void StartLevel(Game game, int level)
     {
-        game.Type("click UI Root/Anchor/MainPanel/font", "click UI Root/Anchor/MainPanel/start", "frames 2",
-            "click UI Root/Anchor/MapPanel/Level" + level, "frames 2", "click UI Root/Anchor/BuyItemPanel/StarGame", "frames 120");
+        game.StartRace(level, 120);
         Assert.Equal(level, game.Client.m_SceneWin.m_nLevelItem.m_nTemplate.m_nId);
     }
 

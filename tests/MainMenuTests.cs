@@ -135,10 +135,12 @@ public class MainMenuTests
             game.Type("click " + M + "exchange");
             foreach (var a in new[] { ("990", "该兑换码已被使用"), ("991", "该兑换码已兑换过"), ("993", "兑换活动未开放"), ("150", "兑换活动未开放") })
             {
-                game.Type("send Client ExchangeBack " + a.Item1);
+                PlayerLoop.SendMessage("Client", "ExchangeBack", a.Item1);
                 Assert.Equal(a.Item2, game.Label(X + "tips"));
             }
-            game.Type("send Client ExchangeBack 201");
+            Assert.Contains("not sent", game.Type("send Client ExchangeBack 201"));   // a typed answer passes no check
+            Assert.True(game.Active(M + "ExchangePanel"));
+            PlayerLoop.SendMessage("Client", "ExchangeBack", "201");
             Assert.False(game.Active(M + "ExchangePanel"));
             Assert.Equal("体验礼包", game.Label(P + "GiftInfo2/Info/name"));
             game.Type("click " + P + "GiftInfo2/Info/Buy");
@@ -151,9 +153,11 @@ public class MainMenuTests
     {
         using (Game game = Menu(0))
         {
-            game.Type("send Client OrderBack 0,14");
+            Assert.Contains("not sent", game.Type("send Client OrderBack 1,14"));   // a typed answer pays nothing
+            Assert.False(game.Active("UI Root/Anchor/PromptWin"));
+            PlayerLoop.SendMessage("Client", "OrderBack", "0,14");
             Assert.Equal("支付失败", game.Label("UI Root/Anchor/PromptWin/text"));
-            game.Type("frames 58");
+            game.Type("frames 59");
             Assert.True(game.Active("UI Root/Anchor/PromptWin"));
             game.Type("frames 2");
             Assert.False(game.Active("UI Root/Anchor/PromptWin"));

@@ -46,6 +46,7 @@ public class Player
             case "send":
                 {
                     string[] parts = rest.Split(' ', 3);
+                    if (parts.Length > 1 && (parts[1] == "OrderBack" || parts[1] == "ExchangeBack")) { m_Out.WriteLine("not sent: only the phone's SDK answers " + parts[1]); break; }
                     PlayerLoop.SendMessage(parts[0], parts[1], parts.Length > 2 ? parts[2] : null);
                     break;
                 }

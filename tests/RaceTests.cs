@@ -290,9 +290,11 @@ public class RaceTests
     {
         using (Game game = Race(7, frames: 260))
         {
-            Die(game);
+            MyMoto m = Die(game);
             Assert.False(game.Active("UI Root/Anchor/RevivePanel"));
             Assert.False(game.Client.m_SceneWin.m_bIsPase);
+            Assert.Equal(MyMotoState.STATUS.DEATH, m.m_eStatus);
+            Assert.Equal(1, m.m_nDieCount);
         }
     }
 

@@ -1376,6 +1376,10 @@ public class MyMoto
                 m_Client.m_ReviveWin.m_Init(0);
             }
         }
+        else
+        {
+            m_StateMachine.ChangeState(m_StateDeath);
+        }
     }
 
     //----------------------------------------------------------------------------

@@ -762,6 +762,10 @@ public class AiMotoDeath
                 {
                     // 根据当前点获着当前点最近的路线点
                     m_nCurrentPos = m_GetNearestPosFromPath(curPos);
+                    if (m_nCurrentPos >= m_PathList.Length)
+                    {
+                        m_nCurrentPos = 0;
+                    }
                     tarPos = m_PathList[m_nCurrentPos];
                     tDir = tarPos - curPos;
                     m_Obj.transform.rotation = Quaternion.LookRotation(tDir);

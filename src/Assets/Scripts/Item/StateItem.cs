@@ -331,6 +331,7 @@ namespace ItemState
                 m_pOwner.m_Scene.m_MyMoto.m_MotoWeapon2 = null;
             }
 
+            m_AttackTrans = m_pOwner.m_Obj.transform;
             m_AttackTrans.gameObject.SetActive(true);
             m_AttackTrans.transform.position = new Vector3(v.x, v.y, v.z);
             m_pOwner.m_nSpeed = m_pOwner.m_Scene.m_MyMoto.m_nSpeed * 1.2f;

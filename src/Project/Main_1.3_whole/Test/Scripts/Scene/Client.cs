@@ -88,9 +88,6 @@ public class Client : MonoBehaviour
 		Application.targetFrameRate = 30;
         //场景原始节点
         m_SceneRoot = GameObject.Find("Scene Root");
-        //获得场景分辨率对应坐标
-        m_nLeft = -Screen.width * 0.5f * m_nRatio;
-        m_nTop = (Screen.height * 0.5f - Screen.height * 0.22f) * m_nRatio;
 
 
     }
@@ -106,6 +103,9 @@ public class Client : MonoBehaviour
         GameObject ui = GameObject.Find("UI Root");
         UIRoot uiRoot = ui.GetComponent<UIRoot>();
         m_nRatio = (float)uiRoot.activeHeight / (float)Screen.height;
+        //获得场景分辨率对应坐标
+        m_nLeft = -Screen.width * 0.5f * m_nRatio;
+        m_nTop = (Screen.height * 0.5f - Screen.height * 0.22f) * m_nRatio;
         m_UiAnchor = GameObject.Find("Anchor");
         m_UiCamera = GameObject.Find("Camera").GetComponent<UnityEngine.Camera>();
 
@@ -140,9 +140,6 @@ public class Client : MonoBehaviour
         m_ShowWindow("MainPanel");
         m_AddScript("MainWin");
         m_Tutorial = m_LoadWindow("TutorialPanel").GetComponent<UITutorial>();
-
-        m_LoadWindow("DialogPanel");//启动对话框窗口
-        m_AddOtherScript("UiDialog");//启动对话框脚本
 
 
         m_ReviveWin = m_LoadWindow("RevivePanel").GetComponent<UIRevive>();

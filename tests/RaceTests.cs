@@ -134,6 +134,24 @@ public class RaceTests
         }
     }
 
+    [Fact]
+    public void AnAiBoostThatOvershootsGivesItsPlaceBackWhenItSlowsDown()
+    {
+        using (Game game = Race(7, frames: 260))
+        {
+            Scene s = Scene(game);
+            AiMoto ai = s.m_MotoList[0];
+            s.m_nAddSpeedCount = 0;
+            ai.m_nSpeedFlag = 0;
+            ai.m_SpeedFlag((int)SceneDefine.SPEED_TYPE.TYPE_AIMOTO_SPEED_UP);
+            Assert.Equal(1, s.m_nAddSpeedCount);
+            ai.m_nCurrentSpeed = ai.m_nSpeed + 0.01f;
+            ai.Update(1f / 30);
+            Assert.Equal(0, ai.m_nSpeedFlag);
+            Assert.Equal(0, s.m_nAddSpeedCount);
+        }
+    }
+
     static Scene End(Game game, int rank = 0, int kills = 0, float time = 0f, bool dead = false)
     {
         Scene s = Scene(game);

@@ -132,6 +132,10 @@ public class AiMoto
 				if (m_nCurrentSpeed<m_nSpeed)
 				{
 					m_nCurrentSpeed = m_nSpeed;
+                    if (m_nSpeedFlag == 1)
+                    {
+                        m_Scene.m_nAddSpeedCount--;    
+                    }
                     m_nSpeedFlag = 0;    
 				}
 			}

@@ -148,6 +148,7 @@ public class SceneWin : MonoBehaviour
 		
 		m_bIsPase = false;
 		m_bTask = false; 
+		LowPassFilterFactor = AccelerometerUpdateInterval / LowPassKernelWidthInSeconds;
 		m_PaseWin.SetActive(false);
 		m_ResultWin.SetActive(false);
 		

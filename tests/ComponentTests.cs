@@ -34,6 +34,11 @@ public class ComponentTests
             Assert.True(game.Active(Lights + "2"));
             game.Type("frames 195");                                         // 300 degrees: turned away
             Assert.False(game.Active(Lights + "1") || game.Active(Lights + "2"));
+            game.Find(Moto).GetComponent<RotationMoto>().angle = 1;
+            game.Type("frames 25");                                          // back to 95 degrees on the left
+            Assert.True(game.Active(Lights + "1"));
+            game.Type("frames 20");                                          // 75 degrees
+            Assert.True(game.Active(Lights + "2"));
         }
     }
 

@@ -114,6 +114,8 @@ public class RotationMoto : MonoBehaviour {
                     }
                     else if (fAngle >= 90 && fAngle < 100)
                     {
+                        headlight1.SetActive(true);
+
                         float fColorN = 1 - (fAngle - 90) / 10;
 
                         Color c = new Color(fColorN, fColorN, fColorN, 1);
@@ -123,6 +125,8 @@ public class RotationMoto : MonoBehaviour {
                     }
                     else if (fAngle >= 70 && fAngle < 80)
                     {
+                        headlight2.SetActive(true);
+
                         float fColorN = 1 - (fAngle - 70) / 10;
 
                         Color c = new Color(fColorN, fColorN, fColorN, 1);

@@ -638,7 +638,10 @@ namespace ItemState
                 {
                     m_pOwner.m_Obj.SetActive(false);
                 }
-                m_pOwner.m_ShowObj.SetActive(true);
+                if (m_pOwner.m_Template.m_nId != 24 || Client.m_GetInstance().m_RunSdk.GetPopupOrder() != 0)//第一次不显示
+                {
+                    m_pOwner.m_ShowObj.SetActive(true);
+                }
             }
             else
             {

@@ -1040,7 +1040,7 @@ public class MyMoto
     {
         vectorAim.y = 0;
         float nAngle = 0;
-        if (vectorAim.x > 0)
+        if (Vector3.Dot(m_Obj.transform.right, vectorAim) > 0)
         {
             nAngle = Vector3.Angle(m_Obj.transform.forward, vectorAim);
         }

@@ -17,8 +17,8 @@ public class StartTests
             Assert.Equal(game.Client.m_RoadTemplateManager.m_List.Count, game.Base.m_lLevelItems.Count);
             Assert.Equal(1, game.Base.m_lLevelItems.FindAll(l => l.m_nState == (int)LevelItem.LevelState.eOpen).Count);
             Assert.Equal((int)LevelItem.LevelState.eOpen, game.Base.m_lLevelItems[0].m_nState);
-            Assert.Single(game.Find("UI Root/Anchor").GetComponents<UiDialog>());
             UnityEngine.Transform anchor = game.Find("UI Root/Anchor").transform;
+            Assert.Single(anchor.GetComponents<UiDialog>());
             int dialogs = 0;
             for (int i = 0; i < anchor.childCount; i++) if (anchor.GetChild(i).name == "DialogPanel") dialogs++;
             Assert.Equal(1, dialogs);

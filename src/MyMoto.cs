@@ -529,14 +529,14 @@ public class MyMoto
         SoundManger.m_playOneShot(Comm.MUSIC_HitBlocks, 0.7f);
 
         Vector3 forceDirection = Vector3.zero;
-        int roadType = 40;
+        int forwardForce = 40;
         if ((m_Obj.transform.localPosition.x - obj.transform.localPosition.x) < 0f)
         {
-            forceDirection = obj.transform.TransformDirection(new Vector3(-5, 0, roadType));
+            forceDirection = obj.transform.TransformDirection(new Vector3(-5, 0, forwardForce));
         }
         else
         {
-            forceDirection = obj.transform.TransformDirection(new Vector3(5, 0, roadType));
+            forceDirection = obj.transform.TransformDirection(new Vector3(5, 0, forwardForce));
         }
         obj.transform.gameObject.rigidbody.AddForce(forceDirection * 30);       
         m_Win.m_Scene.m_MotoGetItems[id]++;

@@ -798,61 +798,61 @@ public class MyMoto
         // 加载左手武器并挂接
         if (id != 18)
         {
-            GameObject objmoto1 = (GameObject)Object.Instantiate(Resources.Load("Perfabs/" + Client.m_GetInstance().m_ItemManager.m_GetTemplate(id).m_strMesh));
-            if (objmoto1 != null && m_objWeapon1 != null)
+            GameObject weapon1 = (GameObject)Object.Instantiate(Resources.Load("Perfabs/" + Client.m_GetInstance().m_ItemManager.m_GetTemplate(id).m_strMesh));
+            if (weapon1 != null && m_objWeapon1 != null)
             {
-                objmoto1.transform.parent = m_objWeapon1.transform;
+                weapon1.transform.parent = m_objWeapon1.transform;
 
-                string[] n = objmoto1.transform.name.Split('(');
-                objmoto1.transform.name = n[0];
-                objmoto1.transform.localPosition = new Vector3(0f, 0f, 0f);
-                objmoto1.transform.localEulerAngles = new Vector3(0, 0, 0);
-                objmoto1.transform.localScale = new Vector3(1, 1, 1);
-                objmoto1.transform.GetComponent<BoxCollider>().enabled = false;
-                m_meleeWeaponTrail1 = objmoto1.GetComponent<MeleeWeaponTrail>();
-                objmoto1.SetActive(false);
-                m_MotoWeapon1 = objmoto1;
+                string[] n = weapon1.transform.name.Split('(');
+                weapon1.transform.name = n[0];
+                weapon1.transform.localPosition = new Vector3(0f, 0f, 0f);
+                weapon1.transform.localEulerAngles = new Vector3(0, 0, 0);
+                weapon1.transform.localScale = new Vector3(1, 1, 1);
+                weapon1.transform.GetComponent<BoxCollider>().enabled = false;
+                m_meleeWeaponTrail1 = weapon1.GetComponent<MeleeWeaponTrail>();
+                weapon1.SetActive(false);
+                m_MotoWeapon1 = weapon1;
             }
         }
 
         // 加载右手武器并挂接
-        GameObject objmoto2 = (GameObject)Object.Instantiate(Resources.Load("Perfabs/" + Client.m_GetInstance().m_ItemManager.m_GetTemplate(id).m_strMesh));
-        if (objmoto2 != null && m_objWeapon2 != null)
+        GameObject weapon2 = (GameObject)Object.Instantiate(Resources.Load("Perfabs/" + Client.m_GetInstance().m_ItemManager.m_GetTemplate(id).m_strMesh));
+        if (weapon2 != null && m_objWeapon2 != null)
         {
-            objmoto2.transform.parent = m_objWeapon2.transform;
-            string[] n = objmoto2.transform.name.Split('(');
-            objmoto2.transform.name = n[0];
-            objmoto2.transform.localPosition = new Vector3(0f, 0f, 0f);
-            objmoto2.transform.localEulerAngles = new Vector3(0, 0, 0);
-            objmoto2.transform.localScale = new Vector3(1, 1, 1);           
-            objmoto2.transform.GetComponent<BoxCollider>().enabled = false;
+            weapon2.transform.parent = m_objWeapon2.transform;
+            string[] n = weapon2.transform.name.Split('(');
+            weapon2.transform.name = n[0];
+            weapon2.transform.localPosition = new Vector3(0f, 0f, 0f);
+            weapon2.transform.localEulerAngles = new Vector3(0, 0, 0);
+            weapon2.transform.localScale = new Vector3(1, 1, 1);           
+            weapon2.transform.GetComponent<BoxCollider>().enabled = false;
             if (id != 18)  // 因为恶魔之手 本身就是挂接在胸口，所以不需要滑动光影效果
             {
-                m_meleeWeaponTrail2 = objmoto2.GetComponent<MeleeWeaponTrail>();
-                objmoto2.SetActive(false);
+                m_meleeWeaponTrail2 = weapon2.GetComponent<MeleeWeaponTrail>();
+                weapon2.SetActive(false);
             }
             else
             {
-                objmoto2.SetActive(true);
+                weapon2.SetActive(true);
             }
 
-            m_MotoWeapon2 = objmoto2;
+            m_MotoWeapon2 = weapon2;
         }
 
         if (id != 18)
         {
             // 加载背部武器并挂接
-            GameObject objmoto3 = (GameObject)Object.Instantiate(Resources.Load("Perfabs/" + Client.m_GetInstance().m_ItemManager.m_GetTemplate(id).m_strMesh));
-            if (objmoto3 != null && m_objWeapon3 != null)
+            GameObject weapon3 = (GameObject)Object.Instantiate(Resources.Load("Perfabs/" + Client.m_GetInstance().m_ItemManager.m_GetTemplate(id).m_strMesh));
+            if (weapon3 != null && m_objWeapon3 != null)
             {
-                objmoto3.transform.parent = m_objWeapon3.transform;
-                string[] n = objmoto3.transform.name.Split('(');
-                objmoto3.transform.name = n[0];
-                objmoto3.transform.localPosition = new Vector3(0f, 0f, 0f);
-                objmoto3.transform.localEulerAngles = new Vector3(0, 0, 0);
-                objmoto3.transform.localScale = new Vector3(1, 1, 1);
-                objmoto3.transform.GetComponent<BoxCollider>().enabled = false;
-                m_MotoWeapon3 = objmoto3;
+                weapon3.transform.parent = m_objWeapon3.transform;
+                string[] n = weapon3.transform.name.Split('(');
+                weapon3.transform.name = n[0];
+                weapon3.transform.localPosition = new Vector3(0f, 0f, 0f);
+                weapon3.transform.localEulerAngles = new Vector3(0, 0, 0);
+                weapon3.transform.localScale = new Vector3(1, 1, 1);
+                weapon3.transform.GetComponent<BoxCollider>().enabled = false;
+                m_MotoWeapon3 = weapon3;
             }
         }
     }

@@ -803,8 +803,7 @@ public class MyMoto
             {
                 weapon1.transform.parent = m_objWeapon1.transform;
 
-                string[] n = weapon1.transform.name.Split('(');
-                weapon1.transform.name = n[0];
+                weapon1.transform.name = weapon1.transform.name.Split('(')[0];
                 weapon1.transform.localPosition = new Vector3(0f, 0f, 0f);
                 weapon1.transform.localEulerAngles = new Vector3(0, 0, 0);
                 weapon1.transform.localScale = new Vector3(1, 1, 1);
@@ -820,8 +819,7 @@ public class MyMoto
         if (weapon2 != null && m_objWeapon2 != null)
         {
             weapon2.transform.parent = m_objWeapon2.transform;
-            string[] n = weapon2.transform.name.Split('(');
-            weapon2.transform.name = n[0];
+            weapon2.transform.name = weapon2.transform.name.Split('(')[0];
             weapon2.transform.localPosition = new Vector3(0f, 0f, 0f);
             weapon2.transform.localEulerAngles = new Vector3(0, 0, 0);
             weapon2.transform.localScale = new Vector3(1, 1, 1);           
@@ -846,8 +844,7 @@ public class MyMoto
             if (weapon3 != null && m_objWeapon3 != null)
             {
                 weapon3.transform.parent = m_objWeapon3.transform;
-                string[] n = weapon3.transform.name.Split('(');
-                weapon3.transform.name = n[0];
+                weapon3.transform.name = weapon3.transform.name.Split('(')[0];
                 weapon3.transform.localPosition = new Vector3(0f, 0f, 0f);
                 weapon3.transform.localEulerAngles = new Vector3(0, 0, 0);
                 weapon3.transform.localScale = new Vector3(1, 1, 1);

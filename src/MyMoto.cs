@@ -918,7 +918,7 @@ public class MyMoto
     public Vector3 m_MotoPlayerEulerAngles;
     public Vector3 m_MotoPlayerPosition;
 
-    public int m_nIndex = 8;
+    public int m_nIndex = MyMotoDefine.s_MYMOTO;
     public float m_nSpeed = 30;
     public float[] m_AddSpeed = new float[2];
     public float m_nSlow = 1f;
@@ -1306,7 +1306,7 @@ public class MyMoto
                 {
                     for (int i = 0; i < m_Win.m_Scene.m_MotoEndRank.Length; i++)
                     {
-                        if (m_Win.m_Scene.m_MotoEndRank[i] == 8)
+                        if (m_Win.m_Scene.m_MotoEndRank[i] == MyMotoDefine.s_MYMOTO)
                         {
                             m_Win.m_Scene.m_nRank = i + 1;
                             break;

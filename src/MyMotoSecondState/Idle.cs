@@ -117,15 +117,15 @@ namespace MyMotoSecondState
                             FollowMoto = m_pOwner.m_CheckLeftRear();
                             if ( FollowMoto != null && m_pOwner.m_GetThreePos(0) == 0)
                             {
-                                FollowMoto.m_SetFollow(1,-1);
-                                m_pOwner.m_SetThreePos(0, 1);
+                                FollowMoto.m_SetFollow((int)SceneDefine.SCENEVALUE.RIGHTPOS, (int)SceneDefine.SCENEVALUE.MYLEFTPOS);
+                                m_pOwner.m_SetThreePos(0, (int)SceneDefine.SCENEVALUE.RIGHTPOS);
                             }
 
                             FollowMoto = m_pOwner.m_CheckRightRear();
-                            if (FollowMoto != null && m_pOwner.m_GetThreePos(1) == 0)
+                            if (FollowMoto != null && m_pOwner.m_GetThreePos((int)SceneDefine.SCENEVALUE.MYRIGHTPOS) == 0)
                             {
-                                FollowMoto.m_SetFollow(1, 1);
-                                m_pOwner.m_SetThreePos(1, 1);
+                                FollowMoto.m_SetFollow((int)SceneDefine.SCENEVALUE.RIGHTPOS, (int)SceneDefine.SCENEVALUE.MYRIGHTPOS);
+                                m_pOwner.m_SetThreePos((int)SceneDefine.SCENEVALUE.MYRIGHTPOS, (int)SceneDefine.SCENEVALUE.RIGHTPOS);
                             }
                         }
                     }

@@ -7,7 +7,7 @@ namespace MyMotoState
     {
         private float m_nSmooth = 0.1F;
         private float yVelocity = 0.0F;
-        private float tart = 0.0F;
+        private float m_nTargetX = 0.0F;
 
         public LineWalk(MyMoto owner)
         {
@@ -37,12 +37,12 @@ namespace MyMotoState
                 {
                     if (n > 0)
                     {
-                        tart = m - n;
+                        m_nTargetX = m - n;
                         Debug.Log("fuck4");
                     }
                     else
                     {
-                        tart = m - (3 + n);
+                        m_nTargetX = m - (3 + n);
                         Debug.Log("fuck3");
                     }
                 }
@@ -50,35 +50,35 @@ namespace MyMotoState
                 {
                     if (n > 0)
                     {
-                        tart = m + (3 - n);
+                        m_nTargetX = m + (3 - n);
                         Debug.Log("fuck2");
                     }
                     else
                     {
-                        tart = m - n;
+                        m_nTargetX = m - n;
                         Debug.Log("fuck1");
                     }
                 }
 
-                tart += m_pOwner.m_MotoStarPos.x;
+                m_nTargetX += m_pOwner.m_MotoStarPos.x;
             }
             else
             {
 
-                tart = m_pOwner.m_Obj.transform.localPosition.x;
+                m_nTargetX = m_pOwner.m_Obj.transform.localPosition.x;
 
             }
 
-            if (tart > 6 + m_pOwner.m_MotoStarPos.x)
+            if (m_nTargetX > 6 + m_pOwner.m_MotoStarPos.x)
             {
-                tart = 6 + m_pOwner.m_MotoStarPos.x;
+                m_nTargetX = 6 + m_pOwner.m_MotoStarPos.x;
 
             }
-            else if (tart < -6 + m_pOwner.m_MotoStarPos.x)
+            else if (m_nTargetX < -6 + m_pOwner.m_MotoStarPos.x)
             {
-                tart = -6 + m_pOwner.m_MotoStarPos.x;
+                m_nTargetX = -6 + m_pOwner.m_MotoStarPos.x;
             }
-            Debug.LogWarning(tart);
+            Debug.LogWarning(m_nTargetX);
 
         }
 
@@ -98,9 +98,9 @@ namespace MyMotoState
             float y = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.localEulerAngles.y, 0, ref yVelocity, m_nSmooth); //m_nSmooth 为持续时间值---通过调整这个值来实现转向摩托车 转向状态的一个过度
             m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, y, 0);
 
-            if (Mathf.Abs(m_pOwner.m_Obj.transform.localPosition.x - tart) <= 0.3f)
+            if (Mathf.Abs(m_pOwner.m_Obj.transform.localPosition.x - m_nTargetX) <= 0.3f)
             {
-                m_pOwner.m_Obj.transform.localPosition = new Vector3(tart, m_pOwner.m_Obj.transform.localPosition.y, m_pOwner.m_Obj.transform.localPosition.z);
+                m_pOwner.m_Obj.transform.localPosition = new Vector3(m_nTargetX, m_pOwner.m_Obj.transform.localPosition.y, m_pOwner.m_Obj.transform.localPosition.z);
                 m_pOwner.m_nLastDir = 3;
             }
             else

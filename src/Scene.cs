@@ -444,7 +444,7 @@ public class Scene
 			}
 
 			//自己
-			MotoRank myRank = new MotoRank((int)MyMotoDefine.s_MYMOTO, m_MyMoto.m_nSceneDistance);
+			MotoRank myRank = new MotoRank(MyMotoDefine.s_MYMOTO, m_MyMoto.m_nSceneDistance);
 			
 			m_MotoRankList.Add(myRank);
 			
@@ -456,7 +456,7 @@ public class Scene
 			MotoRank tempMyRank = null;
 			for (int i = 0; i < m_MotoRankList.Count; i++)
 			{
-				if (m_MotoRankList[i].Index == (int)MyMotoDefine.s_MYMOTO)
+				if (m_MotoRankList[i].Index == MyMotoDefine.s_MYMOTO)
 				{
 					tempMyRank = m_MotoRankList[i];
 					m_nRank = i + 1;
@@ -476,7 +476,7 @@ public class Scene
 				int nNum = m_Client.m_Random.Next(1, 4);
 				for (int i = 1; i <= nNum && i < m_MotoRankList.Count; i++)
 				{
-					MotoRank motoRank = (MotoRank)m_MotoRankList[m_MotoRankList.Count - i];
+					MotoRank motoRank = m_MotoRankList[m_MotoRankList.Count - i];
 					AiMoto aiMoto = m_MotoList[motoRank.Index];
 					aiMoto.m_SpeedFlag((int)SceneDefine.SPEED_TYPE.TYPE_AIMOTO_SPEED_UP);
 				}
@@ -486,8 +486,8 @@ public class Scene
 			{
 				for (int i = 0; i < m_MotoRankList.Count; i++)
 				{
-					MotoRank motoRank = (MotoRank)m_MotoRankList[i];
-					if (motoRank.Index != (int)MyMotoDefine.s_MYMOTO)
+					MotoRank motoRank = m_MotoRankList[i];
+					if (motoRank.Index != MyMotoDefine.s_MYMOTO)
 					{
 						AiMoto aiMoto = m_MotoList[motoRank.Index];
 						if (motoRank.Distance - 50.0f > tempMyRank.Distance)
@@ -526,7 +526,7 @@ public class Scene
             MotoRank motoRank = m_MotoRankList[i];
             string strTemp = strPrint;
             strPrint = strTemp + "[index = " + motoRank.Index + ", distance = " + motoRank.Distance + ", ";
-            if (motoRank.Index != (int)MyMotoDefine.s_MYMOTO)
+            if (motoRank.Index != MyMotoDefine.s_MYMOTO)
             {
                 strTemp = strPrint;
                 strPrint = strTemp + m_MotoList[motoRank.Index].m_nSpeed + ", count = " + m_MotoList[motoRank.Index].m_nRoadCount + "]";

@@ -544,12 +544,12 @@ public class Scene
     //当过轮胎的时候,相机偏移
     public void m_JumpCamera(float height, float fieldOfView)
     {
-        float min = height /2.5f;
+        float heightScale = height /2.5f;
         float wantedRotationAngle = Mathf.SmoothDampAngle(m_Camera.transform.eulerAngles.y, m_MyMoto.m_Obj.transform.eulerAngles.y, ref yVelocity, m_nSmooth);
         m_Camera.transform.eulerAngles = new Vector3(m_nAngle, wantedRotationAngle, 0);
         Vector3 rdir = m_Camera.transform.rotation * -Vector3.forward;
         m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + rdir * m_nDistance;
-		m_Camera.fieldOfView = fieldOfView - min * 15.0f;
+		m_Camera.fieldOfView = fieldOfView - heightScale * 15.0f;
 
     }
     //创建场景
@@ -609,8 +609,8 @@ public class Scene
         {
             //装载预制
             string path = "Perfabs/Map" + m_Template.m_nMapid + "_" + m_Template.m_nItempathid + "_Item" + (i + 1).ToString();
-            GameObject Item = Resources.Load(path) as GameObject;
-            GameObject ItemParent = MonoBehaviour.Instantiate(Item) as GameObject;
+            GameObject ItemPrefab = Resources.Load(path) as GameObject;
+            GameObject ItemParent = MonoBehaviour.Instantiate(ItemPrefab) as GameObject;
             ItemParent.name = "ItemPath" + (i + 1).ToString();
             ItemParent.transform.parent = m_Client.m_MapObj.transform;
 
@@ -773,7 +773,7 @@ public class Scene
         Vector3 fromMyToMonster = Vector3.zero;
         Vector3 myright = m_MyMoto.m_Obj.transform.right;
         Vector3 myleft = -m_MyMoto.m_Obj.transform.right;
-        Vector3 myforward = -m_MyMoto.m_Obj.transform.forward;
+        Vector3 myback = -m_MyMoto.m_Obj.transform.forward;
         for (int i = 0; i < m_AiMotoDeathList.Length; i++)
         {
             fromMyToMonster = m_AiMotoDeathList[i].m_Obj.transform.position - m_MyMoto.m_Obj.transform.position;
@@ -782,8 +782,8 @@ public class Scene
                 float rightValue = Vector3.Dot(fromMyToMonster.normalized, myright);
                 float leftValue = Vector3.Dot(fromMyToMonster.normalized, myleft);
 
-                float forwardValue = Vector3.Dot(fromMyToMonster.normalized, myforward);
-                if (forwardValue > 0)
+                float backValue = Vector3.Dot(fromMyToMonster.normalized, myback);
+                if (backValue > 0)
                 {
                     if (dir == 1)
                     {

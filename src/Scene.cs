@@ -815,7 +815,7 @@ public class Scene
     {
         Vector3 fromMyToMonster = Vector3.zero;
         float angle = 0.0f;
-        int distance =  20;
+        int distance =  PkRoadDefine.POINT_DISTRANCE_20;
         AiMotoDeath tempAiMotoDeath;
         for (int i = 0; i < m_AiMotoDeathList.Length; i++)
         {

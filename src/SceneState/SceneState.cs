@@ -504,15 +504,15 @@ namespace SceneState {
                 if (bWin) {//如果胜利算法成立的话
 
                     for ( int i = 0; i < m_pOwner.m_Template.m_nWin_Conditions.Length; ++i ) {
-                        int nRoleIndex = m_pOwner.m_Template.m_nWin_Conditions[i][0];
+                        int nItemIndex = m_pOwner.m_Template.m_nWin_Conditions[i][0];
                         int nCount = m_pOwner.m_Template.m_nWin_Conditions[i][1];
                         int nWay = m_pOwner.m_Template.m_nWin_Conditions[i][2];
                         if ( nWay == 0 ) {
-                            if (m_pOwner.m_MotoGetItems[nRoleIndex] < nCount) {
+                            if (m_pOwner.m_MotoGetItems[nItemIndex] < nCount) {
                                 bWin = false;
                             }
                         } else if (nWay == 1) {
-                            if ( m_pOwner.m_MotoGetItems[nRoleIndex] >= nCount ) {
+                            if ( m_pOwner.m_MotoGetItems[nItemIndex] >= nCount ) {
                                 bWin = false;
                             }
                         } else if ( nWay == 2 ) {

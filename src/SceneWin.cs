@@ -132,15 +132,15 @@ public class SceneWin : MonoBehaviour
 		m_AimSprte.transform.gameObject.SetActive(false);
 		
 		m_WinEvent();
-		GameObject obj = Resources.Load("Perfabs/Map"+m_nLevelItem.m_GetMapId()) as GameObject;
-		GameObject obj1 = Instantiate(obj) as GameObject;
-		obj1.transform.parent = m_Client.m_MapObj.transform;
+		GameObject mapPrefab = Resources.Load("Perfabs/Map"+m_nLevelItem.m_GetMapId()) as GameObject;
+		GameObject mapObj = Instantiate(mapPrefab) as GameObject;
+		mapObj.transform.parent = m_Client.m_MapObj.transform;
 		for(int i=0; i < 4; ++i)
 		{
-			GameObject LVMap = Resources.Load("Perfabs/Map"+m_nLevelItem.m_GetMapId()+"_"+m_nLevelItem.m_GetLanePathId()+"_Path"+(i+1)) as GameObject;
-			GameObject LMapObj1 = Instantiate(LVMap) as GameObject;
-			LMapObj1.name = "Path"+m_nLevelItem.m_GetLanePathId()+"_"+(i+1);
-			LMapObj1.transform.parent = m_Client.m_MapObj.transform;
+			GameObject pathPrefab = Resources.Load("Perfabs/Map"+m_nLevelItem.m_GetMapId()+"_"+m_nLevelItem.m_GetLanePathId()+"_Path"+(i+1)) as GameObject;
+			GameObject pathObj = Instantiate(pathPrefab) as GameObject;
+			pathObj.name = "Path"+m_nLevelItem.m_GetLanePathId()+"_"+(i+1);
+			pathObj.transform.parent = m_Client.m_MapObj.transform;
 		}
 		
 		m_Scene = new Scene();

@@ -916,57 +916,57 @@ public class SceneWin : MonoBehaviour
 			{
 				int itemind = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][0];
 				int itemcount = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][1];
-				int itemnum = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
-				string tstr = string.Empty;
-				string tstr1 = string.Empty;
-				if ( itemnum == 0 )
+				int checktype = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
+				string colortag = string.Empty;
+				string resulttext = string.Empty;
+				if ( checktype == 0 )
 				{
 					if ( m_Scene.m_MotoGetItems[itemind] < itemcount )
 					{
-						tstr = "[ff0000]";
-						tstr1 = "(失败)";
+						colortag = "[ff0000]";
+						resulttext = "(失败)";
 						m_nTaskFlag[i] = 0;
 					}
 					else
 					{
-						tstr = "[00ff00]";
-						tstr1 = "(完成)";
+						colortag = "[00ff00]";
+						resulttext = "(完成)";
 						m_nTaskFlag[i] = 1;
 					}
 				}
-				else if ( itemnum == 1 )
+				else if ( checktype == 1 )
 				{
 					if ( m_Scene.m_MotoGetItems[itemind] >= itemcount )
 					{
-						tstr = "[ff0000]";
-						tstr1 = "(失败)";
+						colortag = "[ff0000]";
+						resulttext = "(失败)";
 						m_nTaskFlag[i] = 0;
 					}
 					else
 					{
-						tstr = "[00ff00]";
-						tstr1 = "(完成)";
+						colortag = "[00ff00]";
+						resulttext = "(完成)";
 						m_nTaskFlag[i] = 1;
 					}
 				}
-				else if ( itemnum == 2 )
+				else if ( checktype == 2 )
 				{
 					if ( m_Scene.m_MyMoto.m_nDieCount > itemcount )
 					{
-						tstr = "[ff0000]";
-						tstr1 = "(失败)";
+						colortag = "[ff0000]";
+						resulttext = "(失败)";
 						m_nTaskFlag[i] = 0;
 					}
 					else
 					{
-						tstr = "[00ff00]";
-						tstr1 = "(完成)";
+						colortag = "[00ff00]";
+						resulttext = "(完成)";
 						m_nTaskFlag[i] = 1;
 					}
 				}
 				
 				
-				str = str + tstr + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + tstr1 + "\n";
+				str = str + colortag + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + resulttext + "\n";
 			}
 			label.text = str;
 		}
@@ -1057,9 +1057,9 @@ public class SceneWin : MonoBehaviour
 			
 			int itemind = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][0];
 			int itemcount = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][1];
-			int itemnum = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
+			int checktype = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
 			
-			if ( itemnum == 0 )
+			if ( checktype == 0 )
 			{
 				if ( m_Scene.m_MotoGetItems[itemind] >= itemcount )
 				{
@@ -1071,7 +1071,7 @@ public class SceneWin : MonoBehaviour
 					m_fTaskTime = 0;
 				}
 			}
-			else if ( itemnum == 1 )
+			else if ( checktype == 1 )
 			{
 				if ( m_Scene.m_MotoGetItems[itemind] >= itemcount )
 				{
@@ -1082,7 +1082,7 @@ public class SceneWin : MonoBehaviour
 					m_fTaskTime = 0;
 				}
 			}
-			else if ( itemnum == 2 )
+			else if ( checktype == 2 )
 			{
 				if ( m_Scene.m_MyMoto.m_nDieCount > itemcount )
 				{

@@ -158,10 +158,10 @@ public class SceneWin : MonoBehaviour
 		m_ResultPanel_Frame.SetActive(true);
 		GetRewardPanel.SetActive(false);
 		
-		m_bTaskPrompt = new int[m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length];
-		for(int i = 0; i< m_bTaskPrompt.Length; i++)
+		m_nTaskPrompt = new int[m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length];
+		for(int i = 0; i< m_nTaskPrompt.Length; i++)
 		{
-				m_bTaskPrompt[i] = 0;
+				m_nTaskPrompt[i] = 0;
 		}
 		
 		m_AiHpBar1.SetActive(false);
@@ -1050,7 +1050,7 @@ public class SceneWin : MonoBehaviour
 	{
 		for ( int i = 0; i<m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length; i++ )
 		{
-			if ( m_bTaskPrompt[i] == 1 )
+			if ( m_nTaskPrompt[i] == 1 )
 			{
 				continue;
 			}
@@ -1066,7 +1066,7 @@ public class SceneWin : MonoBehaviour
 					m_LabelPrompt.gameObject.SetActive( true );
 					
 					m_LabelPrompt.text = "[00FF00]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(成功)";
-					m_bTaskPrompt[i] = 1;
+					m_nTaskPrompt[i] = 1;
 					m_bTask = true;
 					m_fTaskTime = 0;
 				}
@@ -1077,7 +1077,7 @@ public class SceneWin : MonoBehaviour
 				{
 					m_LabelPrompt.gameObject.SetActive( true );
 					m_LabelPrompt.text = "[FF0000]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(失败)";
-					m_bTaskPrompt[i] = 1;
+					m_nTaskPrompt[i] = 1;
 					m_bTask = true;
 					m_fTaskTime = 0;
 				}
@@ -1088,7 +1088,7 @@ public class SceneWin : MonoBehaviour
 				{
 					m_LabelPrompt.gameObject.SetActive( true );
 					m_LabelPrompt.text = "[FF0000]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(失败)";
-					m_bTaskPrompt[i] = 1;
+					m_nTaskPrompt[i] = 1;
 					m_bTask = true;
 					m_fTaskTime = 0;
 				}
@@ -1385,7 +1385,7 @@ public class SceneWin : MonoBehaviour
 	//任务
 	private int[] m_nTaskFlag;
 	private int m_nTaskIndex;
-	private int[] m_bTaskPrompt;
+	private int[] m_nTaskPrompt;
 	private float m_fTaskTime;
 	public GameObject m_nTaskRewardWin;
 	

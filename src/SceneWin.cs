@@ -1347,34 +1347,34 @@ public class SceneWin : MonoBehaviour
 		m_BloodSprite.gameObject.SetActive( true );
 	}
 	
-	public static string m_GetFlotString( float resources )
+	public static string m_GetFlotString( float fTime )
 	{
-		string nText = string.Empty;
+		string strText = string.Empty;
 		
-		int second = (int)resources/60;
+		int second = (int)fTime/60;
 		if ( second < 10 )
 		{
-			nText = nText + "0" + second + ":";
+			strText = strText + "0" + second + ":";
 		}
 		else
 		{
-			nText = nText + second + ":";
+			strText = strText + second + ":";
 		}
 		
-		second = (int)resources%60;
+		second = (int)fTime%60;
 		if ( second < 10 )
 		{
-			nText = nText + "0" + second;
+			strText = strText + "0" + second;
 		}
 		else
 		{
-			nText = nText + second;
+			strText = strText + second;
 		}
 		
-		string temp = resources.ToString("F2");
+		string temp = fTime.ToString("F2");
 		
-		nText = nText + temp.Substring(temp.Length - 3,3);
-		return nText;
+		strText = strText + temp.Substring(temp.Length - 3,3);
+		return strText;
 	}
 	
 	private GameObject m_MissleDisable;

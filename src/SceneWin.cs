@@ -710,14 +710,14 @@ public class SceneWin : MonoBehaviour
 	/// </summary>
 	public void m_ShowMissileCount()
 	{
-		m_DaoDanLabel.text = ( m_Client.m_nPlayerBase.m_nItemsCount[0] + m_Scene.GameMissile).ToString();
+		m_DaoDanLabel.text = ( m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.ITEMTYPE.TYPE_MISSILE] + m_Scene.GameMissile).ToString();
 	}
 	/// <summary>
 	/// 显示氮气数量
 	/// </summary>
 	public void m_ShowNitrogenCount()
 	{
-		m_NitrogenCount.text = ( m_Client.m_nPlayerBase.m_nItemsCount[3] + m_Scene.m_nGameNitrogen).ToString();
+		m_NitrogenCount.text = ( m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.ITEMTYPE.TYPE_NITROGEN] + m_Scene.m_nGameNitrogen).ToString();
 	}
 
 	/// <summary>
@@ -976,13 +976,13 @@ public class SceneWin : MonoBehaviour
 		
 		switch ( m_Scene.m_nRank )
 		{
-		case 1:
+		case Comm.RANK_LEVEL_ONE:
 			gold = m_Scene.m_Template.m_nAwardgold;
 			break;
-		case 2:
+		case Comm.RANK_LEVEL_TWO:
 			gold = m_Scene.m_Template.m_nAwardgold * 2 / 3;
 			break;
-		case 3:
+		case Comm.RANK_LEVEL_THREE:
 			gold = m_Scene.m_Template.m_nAwardgold / 3;
 			break;
 		}

@@ -348,9 +348,9 @@ public class SceneWin : MonoBehaviour
 		}
 	}
 	
-	public void m_Left_Event(GameObject obj, bool b, int nIndex)
+	public void m_Left_Event(GameObject obj, bool bPressed, int nIndex)
 	{
-		if ( b )
+		if ( bPressed )
 		{
 			if ( m_nLastButton == 1 )
 			{
@@ -383,9 +383,9 @@ public class SceneWin : MonoBehaviour
 		}
 	}
 
-	public void m_Right_Event(GameObject obj, bool b, int nIndex)
+	public void m_Right_Event(GameObject obj, bool bPressed, int nIndex)
 	{
-		if ( b )
+		if ( bPressed )
 		{
 			if ( m_nLastButton == 2 )
 			{

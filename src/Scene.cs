@@ -444,7 +444,7 @@ public class Scene
 			}
 
 			//自己
-			MotoRank myRank = new MotoRank((int)MyMotoDefine.s_MYMOTO, m_MyMoto.m_nSceneDistance);
+			MotoRank myRank = new MotoRank(MyMotoDefine.s_MYMOTO, m_MyMoto.m_nSceneDistance);
 			
 			m_MotoRankList.Add(myRank);
 			
@@ -456,7 +456,7 @@ public class Scene
 			MotoRank tempMyRank = null;
 			for (int i = 0; i < m_MotoRankList.Count; i++)
 			{
-				if (m_MotoRankList[i].Index == (int)MyMotoDefine.s_MYMOTO)
+				if (m_MotoRankList[i].Index == MyMotoDefine.s_MYMOTO)
 				{
 					tempMyRank = m_MotoRankList[i];
 					m_nRank = i + 1;
@@ -476,7 +476,7 @@ public class Scene
 				int nNum = m_Client.m_Random.Next(1, 4);
 				for (int i = 1; i <= nNum && i < m_MotoRankList.Count; i++)
 				{
-					MotoRank motoRank = (MotoRank)m_MotoRankList[m_MotoRankList.Count - i];
+					MotoRank motoRank = m_MotoRankList[m_MotoRankList.Count - i];
 					AiMoto aiMoto = m_MotoList[motoRank.Index];
 					aiMoto.m_SpeedFlag((int)SceneDefine.SPEED_TYPE.TYPE_AIMOTO_SPEED_UP);
 				}
@@ -486,8 +486,8 @@ public class Scene
 			{
 				for (int i = 0; i < m_MotoRankList.Count; i++)
 				{
-					MotoRank motoRank = (MotoRank)m_MotoRankList[i];
-					if (motoRank.Index != (int)MyMotoDefine.s_MYMOTO)
+					MotoRank motoRank = m_MotoRankList[i];
+					if (motoRank.Index != MyMotoDefine.s_MYMOTO)
 					{
 						AiMoto aiMoto = m_MotoList[motoRank.Index];
 						if (motoRank.Distance - 50.0f > tempMyRank.Distance)
@@ -526,7 +526,7 @@ public class Scene
             MotoRank motoRank = m_MotoRankList[i];
             string strTemp = strPrint;
             strPrint = strTemp + "[index = " + motoRank.Index + ", distance = " + motoRank.Distance + ", ";
-            if (motoRank.Index != (int)MyMotoDefine.s_MYMOTO)
+            if (motoRank.Index != MyMotoDefine.s_MYMOTO)
             {
                 strTemp = strPrint;
                 strPrint = strTemp + m_MotoList[motoRank.Index].m_nSpeed + ", count = " + m_MotoList[motoRank.Index].m_nRoadCount + "]";
@@ -544,12 +544,12 @@ public class Scene
     //当过轮胎的时候,相机偏移
     public void m_JumpCamera(float height, float fieldOfView)
     {
-        float min = height /2.5f;
+        float heightScale = height /2.5f;
         float wantedRotationAngle = Mathf.SmoothDampAngle(m_Camera.transform.eulerAngles.y, m_MyMoto.m_Obj.transform.eulerAngles.y, ref yVelocity, m_nSmooth);
         m_Camera.transform.eulerAngles = new Vector3(m_nAngle, wantedRotationAngle, 0);
         Vector3 rdir = m_Camera.transform.rotation * -Vector3.forward;
         m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + rdir * m_nDistance;
-		m_Camera.fieldOfView = fieldOfView - min * 15.0f;
+		m_Camera.fieldOfView = fieldOfView - heightScale * 15.0f;
 
     }
     //创建场景
@@ -609,8 +609,8 @@ public class Scene
         {
             //装载预制
             string path = "Perfabs/Map" + m_Template.m_nMapid + "_" + m_Template.m_nItempathid + "_Item" + (i + 1).ToString();
-            GameObject Item = Resources.Load(path) as GameObject;
-            GameObject ItemParent = MonoBehaviour.Instantiate(Item) as GameObject;
+            GameObject ItemPrefab = Resources.Load(path) as GameObject;
+            GameObject ItemParent = MonoBehaviour.Instantiate(ItemPrefab) as GameObject;
             ItemParent.name = "ItemPath" + (i + 1).ToString();
             ItemParent.transform.parent = m_Client.m_MapObj.transform;
 
@@ -773,7 +773,7 @@ public class Scene
         Vector3 fromMyToMonster = Vector3.zero;
         Vector3 myright = m_MyMoto.m_Obj.transform.right;
         Vector3 myleft = -m_MyMoto.m_Obj.transform.right;
-        Vector3 myforward = -m_MyMoto.m_Obj.transform.forward;
+        Vector3 myback = -m_MyMoto.m_Obj.transform.forward;
         for (int i = 0; i < m_AiMotoDeathList.Length; i++)
         {
             fromMyToMonster = m_AiMotoDeathList[i].m_Obj.transform.position - m_MyMoto.m_Obj.transform.position;
@@ -782,8 +782,8 @@ public class Scene
                 float rightValue = Vector3.Dot(fromMyToMonster.normalized, myright);
                 float leftValue = Vector3.Dot(fromMyToMonster.normalized, myleft);
 
-                float forwardValue = Vector3.Dot(fromMyToMonster.normalized, myforward);
-                if (forwardValue > 0)
+                float backValue = Vector3.Dot(fromMyToMonster.normalized, myback);
+                if (backValue > 0)
                 {
                     if (dir == 1)
                     {
@@ -815,7 +815,7 @@ public class Scene
     {
         Vector3 fromMyToMonster = Vector3.zero;
         float angle = 0.0f;
-        int distance =  20;
+        int distance =  PkRoadDefine.POINT_DISTRANCE_20;
         AiMotoDeath tempAiMotoDeath;
         for (int i = 0; i < m_AiMotoDeathList.Length; i++)
         {

@@ -132,15 +132,15 @@ public class SceneWin : MonoBehaviour
 		m_AimSprte.transform.gameObject.SetActive(false);
 		
 		m_WinEvent();
-		GameObject obj = Resources.Load("Perfabs/Map"+m_nLevelItem.m_GetMapId()) as GameObject;
-		GameObject obj1 = Instantiate(obj) as GameObject;
-		obj1.transform.parent = m_Client.m_MapObj.transform;
+		GameObject mapPrefab = Resources.Load("Perfabs/Map"+m_nLevelItem.m_GetMapId()) as GameObject;
+		GameObject mapObj = Instantiate(mapPrefab) as GameObject;
+		mapObj.transform.parent = m_Client.m_MapObj.transform;
 		for(int i=0; i < 4; ++i)
 		{
-			GameObject LVMap = Resources.Load("Perfabs/Map"+m_nLevelItem.m_GetMapId()+"_"+m_nLevelItem.m_GetLanePathId()+"_Path"+(i+1)) as GameObject;
-			GameObject LMapObj1 = Instantiate(LVMap) as GameObject;
-			LMapObj1.name = "Path"+m_nLevelItem.m_GetLanePathId()+"_"+(i+1);
-			LMapObj1.transform.parent = m_Client.m_MapObj.transform;
+			GameObject pathPrefab = Resources.Load("Perfabs/Map"+m_nLevelItem.m_GetMapId()+"_"+m_nLevelItem.m_GetLanePathId()+"_Path"+(i+1)) as GameObject;
+			GameObject pathObj = Instantiate(pathPrefab) as GameObject;
+			pathObj.name = "Path"+m_nLevelItem.m_GetLanePathId()+"_"+(i+1);
+			pathObj.transform.parent = m_Client.m_MapObj.transform;
 		}
 		
 		m_Scene = new Scene();
@@ -158,10 +158,10 @@ public class SceneWin : MonoBehaviour
 		m_ResultPanel_Frame.SetActive(true);
 		GetRewardPanel.SetActive(false);
 		
-		m_bTaskPrompt = new int[m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length];
-		for(int i = 0; i< m_bTaskPrompt.Length; i++)
+		m_nTaskPrompt = new int[m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length];
+		for(int i = 0; i< m_nTaskPrompt.Length; i++)
 		{
-				m_bTaskPrompt[i] = 0;
+				m_nTaskPrompt[i] = 0;
 		}
 		
 		m_AiHpBar1.SetActive(false);
@@ -348,9 +348,9 @@ public class SceneWin : MonoBehaviour
 		}
 	}
 	
-	public void m_Left_Event(GameObject obj, bool b, int nIndex)
+	public void m_Left_Event(GameObject obj, bool bPressed, int nIndex)
 	{
-		if ( b )
+		if ( bPressed )
 		{
 			if ( m_nLastButton == 1 )
 			{
@@ -383,9 +383,9 @@ public class SceneWin : MonoBehaviour
 		}
 	}
 
-	public void m_Right_Event(GameObject obj, bool b, int nIndex)
+	public void m_Right_Event(GameObject obj, bool bPressed, int nIndex)
 	{
-		if ( b )
+		if ( bPressed )
 		{
 			if ( m_nLastButton == 2 )
 			{
@@ -710,14 +710,14 @@ public class SceneWin : MonoBehaviour
 	/// </summary>
 	public void m_ShowMissileCount()
 	{
-		m_DaoDanLabel.text = ( m_Client.m_nPlayerBase.m_nItemsCount[0] + m_Scene.GameMissile).ToString();
+		m_DaoDanLabel.text = ( m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.ITEMTYPE.TYPE_MISSILE] + m_Scene.GameMissile).ToString();
 	}
 	/// <summary>
 	/// 显示氮气数量
 	/// </summary>
 	public void m_ShowNitrogenCount()
 	{
-		m_NitrogenCount.text = ( m_Client.m_nPlayerBase.m_nItemsCount[3] + m_Scene.m_nGameNitrogen).ToString();
+		m_NitrogenCount.text = ( m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.ITEMTYPE.TYPE_NITROGEN] + m_Scene.m_nGameNitrogen).ToString();
 	}
 
 	/// <summary>
@@ -916,57 +916,57 @@ public class SceneWin : MonoBehaviour
 			{
 				int itemind = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][0];
 				int itemcount = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][1];
-				int itemnum = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
-				string tstr = string.Empty;
-				string tstr1 = string.Empty;
-				if ( itemnum == 0 )
+				int checktype = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
+				string colortag = string.Empty;
+				string resulttext = string.Empty;
+				if ( checktype == 0 )
 				{
 					if ( m_Scene.m_MotoGetItems[itemind] < itemcount )
 					{
-						tstr = "[ff0000]";
-						tstr1 = "(失败)";
+						colortag = "[ff0000]";
+						resulttext = "(失败)";
 						m_nTaskFlag[i] = 0;
 					}
 					else
 					{
-						tstr = "[00ff00]";
-						tstr1 = "(完成)";
+						colortag = "[00ff00]";
+						resulttext = "(完成)";
 						m_nTaskFlag[i] = 1;
 					}
 				}
-				else if ( itemnum == 1 )
+				else if ( checktype == 1 )
 				{
 					if ( m_Scene.m_MotoGetItems[itemind] >= itemcount )
 					{
-						tstr = "[ff0000]";
-						tstr1 = "(失败)";
+						colortag = "[ff0000]";
+						resulttext = "(失败)";
 						m_nTaskFlag[i] = 0;
 					}
 					else
 					{
-						tstr = "[00ff00]";
-						tstr1 = "(完成)";
+						colortag = "[00ff00]";
+						resulttext = "(完成)";
 						m_nTaskFlag[i] = 1;
 					}
 				}
-				else if ( itemnum == 2 )
+				else if ( checktype == 2 )
 				{
 					if ( m_Scene.m_MyMoto.m_nDieCount > itemcount )
 					{
-						tstr = "[ff0000]";
-						tstr1 = "(失败)";
+						colortag = "[ff0000]";
+						resulttext = "(失败)";
 						m_nTaskFlag[i] = 0;
 					}
 					else
 					{
-						tstr = "[00ff00]";
-						tstr1 = "(完成)";
+						colortag = "[00ff00]";
+						resulttext = "(完成)";
 						m_nTaskFlag[i] = 1;
 					}
 				}
 				
 				
-				str = str + tstr + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + tstr1 + "\n";
+				str = str + colortag + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + resulttext + "\n";
 			}
 			label.text = str;
 		}
@@ -976,13 +976,13 @@ public class SceneWin : MonoBehaviour
 		
 		switch ( m_Scene.m_nRank )
 		{
-		case 1:
+		case Comm.RANK_LEVEL_ONE:
 			gold = m_Scene.m_Template.m_nAwardgold;
 			break;
-		case 2:
+		case Comm.RANK_LEVEL_TWO:
 			gold = m_Scene.m_Template.m_nAwardgold * 2 / 3;
 			break;
-		case 3:
+		case Comm.RANK_LEVEL_THREE:
 			gold = m_Scene.m_Template.m_nAwardgold / 3;
 			break;
 		}
@@ -1050,45 +1050,45 @@ public class SceneWin : MonoBehaviour
 	{
 		for ( int i = 0; i<m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length; i++ )
 		{
-			if ( m_bTaskPrompt[i] == 1 )
+			if ( m_nTaskPrompt[i] == 1 )
 			{
 				continue;
 			}
 			
 			int itemind = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][0];
 			int itemcount = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][1];
-			int itemnum = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
+			int checktype = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
 			
-			if ( itemnum == 0 )
+			if ( checktype == 0 )
 			{
 				if ( m_Scene.m_MotoGetItems[itemind] >= itemcount )
 				{
 					m_LabelPrompt.gameObject.SetActive( true );
 					
 					m_LabelPrompt.text = "[00FF00]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(成功)";
-					m_bTaskPrompt[i] = 1;
+					m_nTaskPrompt[i] = 1;
 					m_bTask = true;
 					m_fTaskTime = 0;
 				}
 			}
-			else if ( itemnum == 1 )
+			else if ( checktype == 1 )
 			{
 				if ( m_Scene.m_MotoGetItems[itemind] >= itemcount )
 				{
 					m_LabelPrompt.gameObject.SetActive( true );
 					m_LabelPrompt.text = "[FF0000]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(失败)";
-					m_bTaskPrompt[i] = 1;
+					m_nTaskPrompt[i] = 1;
 					m_bTask = true;
 					m_fTaskTime = 0;
 				}
 			}
-			else if ( itemnum == 2 )
+			else if ( checktype == 2 )
 			{
 				if ( m_Scene.m_MyMoto.m_nDieCount > itemcount )
 				{
 					m_LabelPrompt.gameObject.SetActive( true );
 					m_LabelPrompt.text = "[FF0000]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(失败)";
-					m_bTaskPrompt[i] = 1;
+					m_nTaskPrompt[i] = 1;
 					m_bTask = true;
 					m_fTaskTime = 0;
 				}
@@ -1347,34 +1347,34 @@ public class SceneWin : MonoBehaviour
 		m_BloodSprite.gameObject.SetActive( true );
 	}
 	
-	public static string m_GetFlotString( float resources )
+	public static string m_GetFlotString( float fTime )
 	{
-		string nText = string.Empty;
+		string strText = string.Empty;
 		
-		int second = (int)resources/60;
+		int second = (int)fTime/60;
 		if ( second < 10 )
 		{
-			nText = nText + "0" + second + ":";
+			strText = strText + "0" + second + ":";
 		}
 		else
 		{
-			nText = nText + second + ":";
+			strText = strText + second + ":";
 		}
 		
-		second = (int)resources%60;
+		second = (int)fTime%60;
 		if ( second < 10 )
 		{
-			nText = nText + "0" + second;
+			strText = strText + "0" + second;
 		}
 		else
 		{
-			nText = nText + second;
+			strText = strText + second;
 		}
 		
-		string temp = resources.ToString("F2");
+		string temp = fTime.ToString("F2");
 		
-		nText = nText + temp.Substring(temp.Length - 3,3);
-		return nText;
+		strText = strText + temp.Substring(temp.Length - 3,3);
+		return strText;
 	}
 	
 	private GameObject m_MissleDisable;
@@ -1385,7 +1385,7 @@ public class SceneWin : MonoBehaviour
 	//任务
 	private int[] m_nTaskFlag;
 	private int m_nTaskIndex;
-	private int[] m_bTaskPrompt;
+	private int[] m_nTaskPrompt;
 	private float m_fTaskTime;
 	public GameObject m_nTaskRewardWin;
 	

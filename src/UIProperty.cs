@@ -33,7 +33,7 @@ public class UIProperty : MonoBehaviour {
         m_Client.m_PropertyWin = this;
         m_Win = GameObject.Find("PropertyPanel");
         m_MotoNode = m_Win.transform.Find("moto").gameObject;
-        BtnLevelUpObj = (GameObject)m_Win.transform.Find("LevelUp").gameObject;
+        BtnLevelUpObj = m_Win.transform.Find("LevelUp").gameObject;
 		LabCostValue = m_Win.transform.Find("List/BgInfo/Value").GetComponent<UILabel>();
         LabSpeedValue = m_Win.transform.Find("List/ItemList/0/BgInfo/Value").GetComponent<UILabel>();
         LabLiftValue = m_Win.transform.Find("List/ItemList/1/BgInfo/Value").GetComponent<UILabel>();
@@ -46,7 +46,7 @@ public class UIProperty : MonoBehaviour {
 
         m_StarBtn = m_Win.transform.Find("start").gameObject;
 
-        BtnLevelUpObj.GetComponent<UIGameEvent>().onClick = m_BuyItem_StarGameBt_Event;
+        BtnLevelUpObj.GetComponent<UIGameEvent>().onClick = m_Property_LevelUpBt_Event;
         m_StarBtn.GetComponent<UIGameEvent>().onClick = m_Main_StartBt_Event;
 
 		m_Client.m_PublicWin.m_ShowReturnBtn();
@@ -121,7 +121,7 @@ public class UIProperty : MonoBehaviour {
         GameObject.Find("TurnNode/Player").gameObject.SetActive(false);
     }
 
-    private void m_BuyItem_StarGameBt_Event(GameObject obj, int index)
+    private void m_Property_LevelUpBt_Event(GameObject obj, int index)
     {
         m_UpdateEvent();
     }

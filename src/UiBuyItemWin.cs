@@ -116,13 +116,13 @@ public class UiBuyItemWin : MonoBehaviour {
         // 生成武器
 
         GameObject m_objWeapon3 = null;
-        GameObject Methodbody = GameObject.Find("TurnNode/Player/Root/Waist/Chest").gameObject;
-        Transform kTrans = Methodbody.transform.Find("WeaponPos3");
+        GameObject chestObj = GameObject.Find("TurnNode/Player/Root/Waist/Chest").gameObject;
+        Transform kTrans = chestObj.transform.Find("WeaponPos3");
         if (kTrans == null)
         {
             m_objWeapon3 = new GameObject();
             m_objWeapon3.transform.name = "WeaponPos3";
-            m_objWeapon3.transform.parent = Methodbody.transform;
+            m_objWeapon3.transform.parent = chestObj.transform;
         }
         else
         {

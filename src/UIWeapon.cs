@@ -46,12 +46,12 @@ public class UIWeapon : MonoBehaviour {
            EquipObjs[i] = m_Win.transform.Find(string.Format("List/ItemList/Grid/{0}/Equip", i)).gameObject;
            EquipObjs[i].SetActive(false);
        }
-       UILabel[] nPriceLabels = new UILabel[BuyObjs.Length];
+       UILabel[] priceLabels = new UILabel[BuyObjs.Length];
        for (int i = 0; i < BuyObjs.Length; i++)
        {
            BuyObjs[i] = m_Win.transform.Find(string.Format("List/ItemList/Grid/{0}/Buy", i)).gameObject;
-           nPriceLabels[i] = BuyObjs[i].transform.Find("const").GetComponent<UILabel>();
-           nPriceLabels[i].text = m_Client.m_ItemManager.m_GetTemplate(m_weaponIDs[i]).m_nPrice.ToString();
+           priceLabels[i] = BuyObjs[i].transform.Find("const").GetComponent<UILabel>();
+           priceLabels[i].text = m_Client.m_ItemManager.m_GetTemplate(m_weaponIDs[i]).m_nPrice.ToString();
            BuyObjs[i].SetActive(false);
        }
 

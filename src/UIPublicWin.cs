@@ -501,10 +501,10 @@ public class UIPublicWin : MonoBehaviour {
 		}
 	}
 
-	public string m_GetFlotString(int resources)
+	public string m_GetFlotString(int seconds)
 	{
 				string flot = string.Empty;
-				int date = resources / 60;
+				int date = seconds / 60;
 
 				if (date < 10) {
 						flot = flot + "0" + date + ":";
@@ -512,7 +512,7 @@ public class UIPublicWin : MonoBehaviour {
 						flot = flot + date + ":";
 				}
 
-				date = resources % 60;
+				date = seconds % 60;
 				if (date < 10) {
 						flot = flot + "0" + date;
 				} else {

@@ -259,10 +259,10 @@ public class MainWin : MonoBehaviour {
 
 		m_MotoDes.text=strDes;
 
-	    GameObject winObj = GameObject.Find("TurnNode/Player");
+	    GameObject playerObj = GameObject.Find("TurnNode/Player");
 	 
 		
-		        winObj.gameObject.SetActive(false);
+		        playerObj.gameObject.SetActive(false);
   
 	}
  

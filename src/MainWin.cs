@@ -137,50 +137,50 @@ public class MainWin : MonoBehaviour {
             m_PorpertyObj.transform.Find("hand").gameObject.SetActive(false);
 
 
-            if (Client.m_GetInstance().m_Tutorial.m_StepCount != 30)
+            if (Client.m_GetInstance().m_Tutorial.m_StepCount != UITutorial.TUTORIAL_BUYMOTO_EVENT)
             {
 
 
-                if (Client.m_GetInstance().m_Tutorial.m_StepCount == 7)
+                if (Client.m_GetInstance().m_Tutorial.m_StepCount == UITutorial.TUTORIAL_ENDGAMING_EVENT)
                 {
 
-                    PlayerPrefs.SetInt("moto_tutroial", 7);
+                    PlayerPrefs.SetInt("moto_tutroial", UITutorial.TUTORIAL_ENDGAMING_EVENT);
                     PlayerPrefs.SetInt("moto_tutroial_pos", 8);
                     Client.m_GetInstance().m_Tutorial.m_InitMain();
 
-                    Client.m_GetInstance().m_Tutorial.m_StepCount = 36;
-                    Client.m_GetInstance().m_Tutorial.m_RegistListen(36, m_PorpertyObj);  //保存点击事件
+                    Client.m_GetInstance().m_Tutorial.m_StepCount = UITutorial.TUTORIAL_GOTOUPDATE_EVENT;
+                    Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_GOTOUPDATE_EVENT, m_PorpertyObj);  //保存点击事件
 
                     Client.m_GetInstance().m_Tutorial.BtnBgObj.GetComponent<UIGameEvent>().onClick = null;
 
-                    Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(36);
+                    Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(UITutorial.TUTORIAL_GOTOUPDATE_EVENT);
                    
 
                 }
-                else if (Client.m_GetInstance().m_Tutorial.m_StepCount == 31)
+                else if (Client.m_GetInstance().m_Tutorial.m_StepCount == UITutorial.TUTORIAL_GOTOWEAPON_EVENT)
                 {
                     Client.m_GetInstance().m_Tutorial.m_InitMain();
-                    Client.m_GetInstance().m_Tutorial.m_RegistListen(31, m_WeaponObj);  //保存点击事件
+                    Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_GOTOWEAPON_EVENT, m_WeaponObj);  //保存点击事件
 
-                    Client.m_GetInstance().m_Tutorial.m_RegistListen(33, m_Client.m_PublicWin.m_ReturnBtn);  //保存点击事件
+                    Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_BACKMAIN_EVENT, m_Client.m_PublicWin.m_ReturnBtn);  //保存点击事件
 
-                    Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(31);
+                    Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(UITutorial.TUTORIAL_GOTOWEAPON_EVENT);
                 }
-                else if (Client.m_GetInstance().m_Tutorial.m_StepCount == 34)
+                else if (Client.m_GetInstance().m_Tutorial.m_StepCount == UITutorial.TUTORIAL_GOTOGAME_EVENT)
                 {
 
                     Client.m_GetInstance().m_Tutorial.m_InitMain();
-                    Client.m_GetInstance().m_Tutorial.m_RegistListen(34, m_StarBtn);  //保存点击事件
+                    Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_GOTOGAME_EVENT, m_StarBtn);  //保存点击事件
 
-                    Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(34);
+                    Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(UITutorial.TUTORIAL_GOTOGAME_EVENT);
                 }
             }
             else
             {
                 Client.m_GetInstance().m_Tutorial.m_InitMain();
-                Client.m_GetInstance().m_Tutorial.m_RegistListen(30, m_LockBtn);  //保存点击事件
-                Client.m_GetInstance().m_Tutorial.m_RegistListen(31, m_WeaponObj);  //保存点击事件
-                Client.m_GetInstance().m_Tutorial.m_RegistListen(33, m_Client.m_PublicWin.m_ReturnBtn);  //保存点击事件
+                Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_BUYMOTO_EVENT, m_LockBtn);  //保存点击事件
+                Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_GOTOWEAPON_EVENT, m_WeaponObj);  //保存点击事件
+                Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_BACKMAIN_EVENT, m_Client.m_PublicWin.m_ReturnBtn);  //保存点击事件
             }
         }
 	}
@@ -317,7 +317,7 @@ public class MainWin : MonoBehaviour {
             if (m_Client.m_nPlayerBase.m_nGold >= motoItem.m_nTemplate.m_nDiamond_Price)
             {
 
-                PlayerPrefs.SetInt("moto_tutroial", 31);
+                PlayerPrefs.SetInt("moto_tutroial", UITutorial.TUTORIAL_GOTOWEAPON_EVENT);
                 PlayerPrefs.SetInt("moto_tutroial_pos", 1); 
 
                 m_BuyMotoUpdate();

@@ -98,8 +98,8 @@ public class UIProperty : MonoBehaviour {
         /********************教学*************************/
         if(Client.m_GetInstance().m_nPlayerBase.m_IsTutorialUpdate == 0)
         {
-            Client.m_GetInstance().m_Tutorial.m_RegistListen(37, BtnLevelUpObj);
-            Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(37);
+            Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_UPDATE_EVENT, BtnLevelUpObj);
+            Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(UITutorial.TUTORIAL_UPDATE_EVENT);
         }
 	}
 

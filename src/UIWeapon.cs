@@ -89,8 +89,8 @@ public class UIWeapon : MonoBehaviour {
 
        if (Client.m_GetInstance().m_nPlayerBase.m_IsTutorialUpdate == 0)
        {
-           Client.m_GetInstance().m_Tutorial.m_RegistListen(32, BuyObjs[0]);
-           Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(32);
+           Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_EQUINWEAPON_EVENT, BuyObjs[0]);
+           Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(UITutorial.TUTORIAL_EQUINWEAPON_EVENT);
        }
 
        m_Client.m_PublicWin.m_ShowReturnBtn();
@@ -107,7 +107,7 @@ public class UIWeapon : MonoBehaviour {
        SoundManger.m_playOneShot(Comm.SOUND_BTN,0.5f);
        if (m_Client.m_nPlayerBase.m_nGold >= m_Client.m_ItemManager.m_GetTemplate(m_weaponIDs[index]).m_nPrice)
        {
-           PlayerPrefs.SetInt("moto_tutroial", 34);
+           PlayerPrefs.SetInt("moto_tutroial", UITutorial.TUTORIAL_GOTOGAME_EVENT);
            PlayerPrefs.SetInt("moto_tutroial_pos", 4);
            m_BuyWeapon(index);
        }

@@ -154,7 +154,7 @@ public class UITutorial : MonoBehaviour
 	void m_Tutoring(GameObject obj){
 		Client.m_GetInstance().m_SceneWin.m_bIsPase = true;
 		switch(m_StepCount){
-			case 0:
+			case TUTORIAL_LEFTROTATE_EVENT:
 				m_OpenDialogWin(m_text[m_StepCount],new Vector3(100,160,0),1);
 				Client.m_GetInstance().m_DialogWin.m_SetFrameSize(1,446);
 				m_Copy(obj);
@@ -174,7 +174,7 @@ public class UITutorial : MonoBehaviour
 				tweenRightScale.PlayForward();
 			
 				break;
-			case 1:
+			case TUTORIAL_NITROGENGET_EVENT:
 				m_OpenDialogWin(m_text[m_StepCount],new Vector3(100,160,0),1);
 				BtnBgObj.SetActive(true);
 				Client.m_GetInstance().m_SceneWin.m_Scene.m_MyMoto.m_Obj.transform.rotation = Quaternion.identity;
@@ -182,11 +182,11 @@ public class UITutorial : MonoBehaviour
 					Client.m_GetInstance().m_SceneWin.m_Scene.m_MyMoto.m_Obj.transform.position.y,440);
 				Client.m_GetInstance().m_SceneWin.m_Scene.m_SetCameraType(6,0);
 				break;
-			case 2:
+			case TUTORIAL_NITROGENUSE_EVENT:
 				m_OpenDialogWin(m_text[m_StepCount],new Vector3(100,160,0),1);
 				m_Copy(obj);
 				break;
-			case 3:
+			case TUTORIAL_NPC_EVENT:
 				m_OpenDialogWin(m_text[m_StepCount],new Vector3(100,160,0),1);
 				BtnBgObj.SetActive( true);
 				Client.m_GetInstance().m_SceneWin.m_Scene.m_MyMoto.m_Obj.transform.rotation = Quaternion.identity;
@@ -194,7 +194,7 @@ public class UITutorial : MonoBehaviour
 					GameObject.Find("Map/5000").transform.position + new Vector3(1,0,-8);
 				Client.m_GetInstance().m_SceneWin.m_Scene.m_SetCameraType(6,0);
 				break;
-			case 6:
+			case TUTORIAL_MEDICAL_EVENT:
 				m_OpenDialogWin(m_text[m_StepCount],new Vector3(100,160,0),1);
 				BtnBgObj.SetActive( true);
 				Client.m_GetInstance().m_SceneWin.m_Scene.m_MyMoto.m_Obj.transform.rotation = Quaternion.identity;
@@ -202,7 +202,7 @@ public class UITutorial : MonoBehaviour
 					Client.m_GetInstance().m_SceneWin.m_Scene.m_MyMoto.m_Obj.transform.position.y,1380);
 				Client.m_GetInstance().m_SceneWin.m_Scene.m_SetCameraType(6,0);
 				break;
-			case 4:
+			case TUTORIAL_MISSILEGET_EVENT:
 				Client.m_GetInstance().m_SceneWin.m_Scene.m_MyMoto.m_Obj.transform.rotation = Quaternion.identity;
 				Client.m_GetInstance().m_SceneWin.m_Scene.m_MyMoto.m_Obj.transform.position = new Vector3(994,
 					Client.m_GetInstance().m_SceneWin.m_Scene.m_MyMoto.m_Obj.transform.position.y,896);
@@ -210,7 +210,7 @@ public class UITutorial : MonoBehaviour
 				m_OpenDialogWin(m_text[m_StepCount],new Vector3(100,160,0),1);
 				BtnBgObj.SetActive( true);
 				break;
-			case 5:
+			case TUTORIAL_MISSILEUSE_EVENT:
 				m_OpenDialogWin(m_text[m_StepCount],new Vector3(100,160,0),1);
 				m_Copy(obj);
 				break;
@@ -291,12 +291,12 @@ public class UITutorial : MonoBehaviour
 	void m_ClickCB(GameObject obj,int index){
 		Object.Destroy(m_targetObj);
 		
-		if(m_StepCount == 2)
+		if(m_StepCount == TUTORIAL_NITROGENUSE_EVENT)
 		{
 			m_Client.m_SceneWin.m_Scene.m_MyMoto.NitrogenEnable();
 			m_Client.m_SceneWin.m_Scene.m_SetNitrogenCount(-1,0);
 		}
-		else if(m_StepCount == 5)
+		else if(m_StepCount == TUTORIAL_MISSILEUSE_EVENT)
 		{
 			m_Client.m_SceneWin.m_Scene.m_MyMoto.m_ChangeToSecondAttackMissile();
 		}

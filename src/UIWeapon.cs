@@ -46,12 +46,12 @@ public class UIWeapon : MonoBehaviour {
            EquipObjs[i] = m_Win.transform.Find(string.Format("List/ItemList/Grid/{0}/Equip", i)).gameObject;
            EquipObjs[i].SetActive(false);
        }
-       UILabel[] nPriceLabels = new UILabel[BuyObjs.Length];
+       UILabel[] priceLabels = new UILabel[BuyObjs.Length];
        for (int i = 0; i < BuyObjs.Length; i++)
        {
            BuyObjs[i] = m_Win.transform.Find(string.Format("List/ItemList/Grid/{0}/Buy", i)).gameObject;
-           nPriceLabels[i] = BuyObjs[i].transform.Find("const").GetComponent<UILabel>();
-           nPriceLabels[i].text = m_Client.m_ItemManager.m_GetTemplate(m_weaponIDs[i]).m_nPrice.ToString();
+           priceLabels[i] = BuyObjs[i].transform.Find("const").GetComponent<UILabel>();
+           priceLabels[i].text = m_Client.m_ItemManager.m_GetTemplate(m_weaponIDs[i]).m_nPrice.ToString();
            BuyObjs[i].SetActive(false);
        }
 
@@ -89,8 +89,8 @@ public class UIWeapon : MonoBehaviour {
 
        if (Client.m_GetInstance().m_nPlayerBase.m_IsTutorialUpdate == 0)
        {
-           Client.m_GetInstance().m_Tutorial.m_RegistListen(32, BuyObjs[0]);
-           Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(32);
+           Client.m_GetInstance().m_Tutorial.m_RegistListen(UITutorial.TUTORIAL_EQUINWEAPON_EVENT, BuyObjs[0]);
+           Client.m_GetInstance().m_Tutorial.m_SetMainTutorial(UITutorial.TUTORIAL_EQUINWEAPON_EVENT);
        }
 
        m_Client.m_PublicWin.m_ShowReturnBtn();
@@ -107,7 +107,7 @@ public class UIWeapon : MonoBehaviour {
        SoundManger.m_playOneShot(Comm.SOUND_BTN,0.5f);
        if (m_Client.m_nPlayerBase.m_nGold >= m_Client.m_ItemManager.m_GetTemplate(m_weaponIDs[index]).m_nPrice)
        {
-           PlayerPrefs.SetInt("moto_tutroial", 34);
+           PlayerPrefs.SetInt("moto_tutroial", UITutorial.TUTORIAL_GOTOGAME_EVENT);
            PlayerPrefs.SetInt("moto_tutroial_pos", 4);
            m_BuyWeapon(index);
        }

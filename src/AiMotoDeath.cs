@@ -831,7 +831,7 @@ public class AiMotoDeath
         if (Physics.Raycast(collectPos, m_RayPosObj.transform.right * -1, out m_Hit, 1.0f, 1 << 13))
         {
             int tAiMotoId = int.Parse(m_Hit.transform.gameObject.name);
-            if (tAiMotoId == 8)
+            if (tAiMotoId == MyMotoDefine.s_MYMOTO)
             {
                 tIsAttackMoto = m_Win.m_Scene.m_MyMoto;//  杀戮模式玩家摩托在最后面ID = 8   
             }
@@ -843,7 +843,7 @@ public class AiMotoDeath
             if (Physics.Raycast(collectPos, m_Obj.transform.right * -1, out m_Hit, 1.0f, 1 << 13))
             {
                 int tAiMotoId2 = int.Parse(m_Hit.transform.gameObject.name);
-                if (tAiMotoId2 == 8)
+                if (tAiMotoId2 == MyMotoDefine.s_MYMOTO)
                 {
                     tIsAttackMoto = m_Win.m_Scene.m_MyMoto;
                 }
@@ -864,7 +864,7 @@ public class AiMotoDeath
         if (Physics.Raycast(collectPos, m_RayPosObj.transform.right, out m_Hit, 1.0f, 1 << 13))
         {
             int tAiMotoId = int.Parse(m_Hit.transform.gameObject.name);
-            if (tAiMotoId == 8)
+            if (tAiMotoId == MyMotoDefine.s_MYMOTO)
             {
                 tIsAttackMoto = m_Win.m_Scene.m_MyMoto;//  杀戮模式玩家摩托在最后面ID = 8   
             }
@@ -876,7 +876,7 @@ public class AiMotoDeath
             if (Physics.Raycast(collectPos, m_Obj.transform.right, out m_Hit, 1.0f, 1 << 13))
             {
                 int tAiMotoId2 = int.Parse(m_Hit.transform.gameObject.name);
-                if (tAiMotoId2 == 8)
+                if (tAiMotoId2 == MyMotoDefine.s_MYMOTO)
                 {
                     tIsAttackMoto = m_Win.m_Scene.m_MyMoto;
                 }
@@ -895,7 +895,7 @@ public class AiMotoDeath
         if (Physics.Raycast(collectPos, m_RayPosObj.transform.forward, out m_Hit, 1.0f, 1 << 13))
         {
             int tAiMotoId = int.Parse(m_Hit.transform.gameObject.name);
-            if (tAiMotoId == 8)
+            if (tAiMotoId == MyMotoDefine.s_MYMOTO)
             {
                 return m_Win.m_Scene.m_MyMoto;//  杀戮模式玩家摩托在最后面ID = 8   
             }

@@ -830,8 +830,8 @@ public class AiMotoDeath
         collectPos.Set(m_RayPosObj.transform.position.x, m_RayPosObj.transform.position.y, m_RayPosObj.transform.position.z);
         if (Physics.Raycast(collectPos, m_RayPosObj.transform.right * -1, out m_Hit, 1.0f, 1 << 13))
         {
-            int tAiMotoId = int.Parse(m_Hit.transform.gameObject.name);
-            if (tAiMotoId == MyMotoDefine.s_MYMOTO)
+            int tHitMotoId = int.Parse(m_Hit.transform.gameObject.name);
+            if (tHitMotoId == MyMotoDefine.s_MYMOTO)
             {
                 tIsAttackMoto = m_Win.m_Scene.m_MyMoto;//  杀戮模式玩家摩托在最后面ID = 8   
             }
@@ -842,8 +842,8 @@ public class AiMotoDeath
             collectPos.Set(m_Obj.transform.position.x, m_Obj.transform.position.y, m_Obj.transform.position.z);
             if (Physics.Raycast(collectPos, m_Obj.transform.right * -1, out m_Hit, 1.0f, 1 << 13))
             {
-                int tAiMotoId2 = int.Parse(m_Hit.transform.gameObject.name);
-                if (tAiMotoId2 == MyMotoDefine.s_MYMOTO)
+                int tHitMotoId2 = int.Parse(m_Hit.transform.gameObject.name);
+                if (tHitMotoId2 == MyMotoDefine.s_MYMOTO)
                 {
                     tIsAttackMoto = m_Win.m_Scene.m_MyMoto;
                 }
@@ -863,8 +863,8 @@ public class AiMotoDeath
         collectPos.Set(m_RayPosObj.transform.position.x, m_RayPosObj.transform.position.y, m_RayPosObj.transform.position.z);
         if (Physics.Raycast(collectPos, m_RayPosObj.transform.right, out m_Hit, 1.0f, 1 << 13))
         {
-            int tAiMotoId = int.Parse(m_Hit.transform.gameObject.name);
-            if (tAiMotoId == MyMotoDefine.s_MYMOTO)
+            int tHitMotoId = int.Parse(m_Hit.transform.gameObject.name);
+            if (tHitMotoId == MyMotoDefine.s_MYMOTO)
             {
                 tIsAttackMoto = m_Win.m_Scene.m_MyMoto;//  杀戮模式玩家摩托在最后面ID = 8   
             }
@@ -875,8 +875,8 @@ public class AiMotoDeath
             collectPos.Set(m_Obj.transform.position.x, m_Obj.transform.position.y, m_Obj.transform.position.z);
             if (Physics.Raycast(collectPos, m_Obj.transform.right, out m_Hit, 1.0f, 1 << 13))
             {
-                int tAiMotoId2 = int.Parse(m_Hit.transform.gameObject.name);
-                if (tAiMotoId2 == MyMotoDefine.s_MYMOTO)
+                int tHitMotoId2 = int.Parse(m_Hit.transform.gameObject.name);
+                if (tHitMotoId2 == MyMotoDefine.s_MYMOTO)
                 {
                     tIsAttackMoto = m_Win.m_Scene.m_MyMoto;
                 }
@@ -894,8 +894,8 @@ public class AiMotoDeath
         collectPos.Set(m_RayPosObj.transform.position.x, m_RayPosObj.transform.position.y, m_RayPosObj.transform.position.z);
         if (Physics.Raycast(collectPos, m_RayPosObj.transform.forward, out m_Hit, 1.0f, 1 << 13))
         {
-            int tAiMotoId = int.Parse(m_Hit.transform.gameObject.name);
-            if (tAiMotoId == MyMotoDefine.s_MYMOTO)
+            int tHitMotoId = int.Parse(m_Hit.transform.gameObject.name);
+            if (tHitMotoId == MyMotoDefine.s_MYMOTO)
             {
                 return m_Win.m_Scene.m_MyMoto;//  杀戮模式玩家摩托在最后面ID = 8   
             }

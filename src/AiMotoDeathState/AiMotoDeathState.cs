@@ -388,27 +388,27 @@ namespace AiMotoDeathState
 			m_nTimeMax = 0f;
 			
 			//调整下一个产生在玩家后面的位置
-			int nAddPos = 20;
+			int nAddPos = PkRoadDefine.POINT_DISTRANCE_20;
 			
 			if(m_pOwner.m_Scene.m_MyMoto.m_nSpeed <= (40.0f + 3.0f))
 			{
-				nAddPos = Random.Range(15, 25);
+				nAddPos = Random.Range(PkRoadDefine.POINT_DISTRANCE_15, 25);
 			}
 			else if(m_pOwner.m_Scene.m_MyMoto.m_nSpeed > (40.0f + 3.0f) && m_pOwner.m_Scene.m_MyMoto.m_nSpeed <= (40.0f + 5.0f))
 			{
-				nAddPos = Random.Range(20, 30);
+				nAddPos = Random.Range(PkRoadDefine.POINT_DISTRANCE_20, PkRoadDefine.POINT_DISTRANCE_30);
 			}
 			else if(m_pOwner.m_Scene.m_MyMoto.m_nSpeed > (40.0f + 5.0f) && m_pOwner.m_Scene.m_MyMoto.m_nSpeed <= (40.0f + 7.0f))
 			{
-				nAddPos = Random.Range(20, 35);
+				nAddPos = Random.Range(PkRoadDefine.POINT_DISTRANCE_20, PkRoadDefine.POINT_DISTRANCE_35);
 			}
 			else if(m_pOwner.m_Scene.m_MyMoto.m_nSpeed > (40.0f + 7.0f) && m_pOwner.m_Scene.m_MyMoto.m_nSpeed <= (40.0f + 9.0f))
 			{
-				nAddPos = Random.Range(20, 40);
+				nAddPos = Random.Range(PkRoadDefine.POINT_DISTRANCE_20, PkRoadDefine.POINT_DISTRANCE_40);
 			}
 			else
 			{
-				nAddPos = Random.Range(20, 45);
+				nAddPos = Random.Range(PkRoadDefine.POINT_DISTRANCE_20, PkRoadDefine.POINT_DISTRANCE_45);
 			}
 			
 			//设置初始位置

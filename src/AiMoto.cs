@@ -163,7 +163,7 @@ public class AiMoto
         if (m_nSpeedFlag == 0)
             {
             //每次加速不能超过2个
-            if (n == 1 && m_Scene.m_nAddSpeedCount <= 2)
+            if (n == (int)SceneDefine.SPEED_TYPE.TYPE_AIMOTO_SPEED_UP && m_Scene.m_nAddSpeedCount <= 2)
         {
                 m_Scene.m_nAddSpeedCount++;
             m_nSpeedFlag = 1;
@@ -171,12 +171,12 @@ public class AiMoto
             m_nSpeed = UnityEngine.Random.Range(4f, 8f) + m_Scene.m_MyMoto.m_nCurrentSpeed;
             m_nCurrentSpeed = UnityEngine.Random.Range(4f, 9f) + m_Scene.m_MyMoto.m_nCurrentSpeed;
         }
-        else if (n == -1)
+        else if (n == (int)SceneDefine.SPEED_TYPE.TYPE_AIMOTO_SPEED_DOWN)
         {
             m_nSpeedFlag = -1;
             m_nSpeed = 38f;
             }
-            else if (n == 2)
+            else if (n == (int)SceneDefine.SPEED_TYPE.TYPE_AIMOTO_SPEED_NOMAL)
             {
                 m_nSpeed = m_Scene.m_Template.m_nAimoto_Speed[m_nIndex];
             }

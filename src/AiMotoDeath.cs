@@ -746,11 +746,11 @@ public class AiMotoDeath
             if (d >= 4.0f && d < 6.0f)
             {
                 // 摩托手攻击逻辑
-                if (m_nFollowDir == -1)
+                if (m_nFollowDir == (int)SceneDefine.SCENEVALUE.MYLEFTPOS)
                 {
                     ChangeToSecondAttackRight();
                 }
-                else if (m_nFollowDir == 1)
+                else if (m_nFollowDir == (int)SceneDefine.SCENEVALUE.MYRIGHTPOS)
                 {
                     ChangeToSecondAttackLeft();
                 }     
@@ -772,7 +772,7 @@ public class AiMotoDeath
                     m_ChangeToWalk();
                     if (m_nFollow == 2)
                     {
-                        m_Scene.m_MyMoto.m_SetThreePos(m_nFollowDir == -1 ? 0 : 1, 0);
+                        m_Scene.m_MyMoto.m_SetThreePos(m_nFollowDir == (int)SceneDefine.SCENEVALUE.MYLEFTPOS ? 0 : 1, 0);
                         m_nFollow = 3;
                     }
                 }

@@ -259,7 +259,7 @@ namespace AiMotoDeathState
 			}
 			
 			//玩家车子切换道路
-			m_pOwner.m_Scene.m_MyMoto.m_SetThreePos(m_pOwner.m_nFollowDir == -1 ? 0 : 1, 0);
+			m_pOwner.m_Scene.m_MyMoto.m_SetThreePos(m_pOwner.m_nFollowDir == (int)SceneDefine.SCENEVALUE.MYLEFTPOS ? 0 : 1, 0);
 			
 			//关闭武器
 			if(m_pOwner.m_MotoWeapon1 != null)
@@ -436,7 +436,7 @@ namespace AiMotoDeathState
 			m_pOwner.m_nFollow = 0;
 			
 			//玩家车子切换道路
-			m_pOwner.m_Scene.m_MyMoto.m_SetThreePos(m_pOwner.m_nFollowDir == -1 ? 0 : 1, 0);
+			m_pOwner.m_Scene.m_MyMoto.m_SetThreePos(m_pOwner.m_nFollowDir == (int)SceneDefine.SCENEVALUE.MYLEFTPOS ? 0 : 1, 0);
 			
 			//关闭火焰
 			m_pOwner.m_DeathFireEffect.SetActive(false);

@@ -127,8 +127,8 @@ namespace AiMotoDeathSecondState
 			{
 				if(m_pOwner.m_TargetMoto != null)
 				{
-					int nHittMath = m_pOwner.m_Scene.m_Template.m_nAimotodeath_Attack[m_pOwner.m_nIndex];
-					m_pOwner.m_TargetMoto.m_SetHP(-nHittMath);
+					int nAttack = m_pOwner.m_Scene.m_Template.m_nAimotodeath_Attack[m_pOwner.m_nIndex];
+					m_pOwner.m_TargetMoto.m_SetHP(-nAttack);
 					
 					//被攻击时，发出声音
 					SoundManger.m_playOneShot(Comm.SOUND_UnderAttacked, 0.5f);
@@ -189,8 +189,8 @@ namespace AiMotoDeathSecondState
 			{
 				if(m_pOwner.m_TargetMoto != null)
 				{
-					int nHittMath = m_pOwner.m_Scene.m_Template.m_nAimotodeath_Attack[m_pOwner.m_nIndex];
-					m_pOwner.m_TargetMoto.m_SetHP(-nHittMath);
+					int nAttack = m_pOwner.m_Scene.m_Template.m_nAimotodeath_Attack[m_pOwner.m_nIndex];
+					m_pOwner.m_TargetMoto.m_SetHP(-nAttack);
 				}
 				
 				m_nTick = 2;
@@ -250,8 +250,8 @@ namespace AiMotoDeathSecondState
 			{
 				if(m_pOwner.m_TargetMoto != null)
 				{
-					int nHittMath = m_pOwner.m_Scene.m_Template.m_nAimotodeath_Attack[m_pOwner.m_nIndex];
-					m_pOwner.m_TargetMoto.m_SetHP(-nHittMath);
+					int nAttack = m_pOwner.m_Scene.m_Template.m_nAimotodeath_Attack[m_pOwner.m_nIndex];
+					m_pOwner.m_TargetMoto.m_SetHP(-nAttack);
 				}
 				
 				m_nTick = 2;

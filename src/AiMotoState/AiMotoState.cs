@@ -263,8 +263,7 @@ namespace AiMotoState
 					m_nTime = 0f;
 					
 					//位移和横向推动力
-					Vector3 vForward = Vector3.forward;
-					m_pOwner.m_MotoPlayer.transform.Translate(vForward * m_nTimeCount * m_pOwner.m_nSpeed * 0.05f);
+					m_pOwner.m_MotoPlayer.transform.Translate(Vector3.forward * m_nTimeCount * m_pOwner.m_nSpeed * 0.05f);
 					
 					//移动
 					m_pOwner.m_Forward(m_nTimeCount, 0f, true, false);

@@ -232,7 +232,7 @@ public class Item
         {
             case 1:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         this.m_ChangeToGoldAttrace(nId);
                         isDeath = true;
@@ -241,7 +241,7 @@ public class Item
                 }
             case 2:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         this.m_ChangeToNitrogenAttrace(nId);
                         isDeath = true;
@@ -250,7 +250,7 @@ public class Item
                 }
             case 3:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         this.m_ChangeToMagnetAttrace(nId);
                         isDeath = true;
@@ -259,7 +259,7 @@ public class Item
                 }
             case 4:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_ChangeToJumpLeft(nId);
                         isDeath = true;
@@ -272,7 +272,7 @@ public class Item
                 }
             case 5:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_ChangeToJumpRight(nId);
                         isDeath = true;
@@ -285,7 +285,7 @@ public class Item
                 }
             case 6:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_ChangeToJump(nId);
                         isDeath = true;
@@ -298,7 +298,7 @@ public class Item
                 }
             case 7:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_AddSpeedArea(nId);
                         isDeath = true;
@@ -307,7 +307,7 @@ public class Item
                 }
             case 8:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         this.m_ChangeToShield(nId);
                         isDeath = true;
@@ -317,7 +317,7 @@ public class Item
                 }
             case 9:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_Impact(m_Obj, nId);
                         isDeath = true;
@@ -327,7 +327,7 @@ public class Item
                 }
             case 10:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_Impact(m_Obj, nId);
                         isDeath = true;
@@ -337,7 +337,7 @@ public class Item
                 }
             case 11:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_Impact(m_Obj, nId);
                         isDeath = true;
@@ -347,7 +347,7 @@ public class Item
                 }
             case 12:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_Impact(m_Obj, nId);
                         isDeath = true;
@@ -356,7 +356,7 @@ public class Item
                 }
             case 13:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_Impact(m_Obj, nId);
                         isDeath = true;
@@ -365,7 +365,7 @@ public class Item
                 }
             case 14:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         this.m_ChangeToAddHp(nId);
                         isDeath = true;
@@ -400,7 +400,7 @@ public class Item
                         UnityEngine.Debug.Log("碰撞到终点线！！！！！！！！！！！！");
                     }
 
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_DestinationEnd(nId);
                         isDeath = true;
@@ -409,7 +409,7 @@ public class Item
                 }
             case 17:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_Scene.m_MyMoto.m_DestinationBegin(nId);
                         isDeath = true;
@@ -418,7 +418,7 @@ public class Item
                 }
             case 18:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_ChangeToPickWeapons(nId);
                         isDeath = true;
@@ -427,7 +427,7 @@ public class Item
                 }
             case 24:
                 {
-                    if (nIndex == 8)
+                    if (nIndex == MyMotoDefine.s_MYMOTO)
                     {
                         m_ChangeToGift();
                         isDeath = true;
@@ -438,7 +438,7 @@ public class Item
                 {
                     if (m_eStatus != ItemState.STATUS.NONE)
                     {
-                        if (nIndex == 8)
+                        if (nIndex == MyMotoDefine.s_MYMOTO)
                         {
 
                             m_ChangeToDeath();

@@ -894,8 +894,8 @@ namespace ItemState
 
                     m_nTimeCount += nTime;
                     m_nTime = 0;
-                    Vector3 dis = m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.localPosition;
-                    float nDis = Vector3.Distance(m_pOwner.m_Obj.transform.localPosition, dis);
+                    Vector3 motoPos = m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.localPosition;
+                    float nDis = Vector3.Distance(m_pOwner.m_Obj.transform.localPosition, motoPos);
                     int num = 2;//飞行帧数
                     if (m_pOwner.m_Scene.m_MyMoto.m_bMagnet)
                     {
@@ -903,7 +903,7 @@ namespace ItemState
                     }
                     if (nDis > 1f && m_nFrame <= num)
                     {
-                        m_pOwner.m_Obj.transform.localPosition = Vector3.MoveTowards(pos, dis, m_nTimeCount * 35);
+                        m_pOwner.m_Obj.transform.localPosition = Vector3.MoveTowards(pos, motoPos, m_nTimeCount * 35);
                         if (m_nFrame % 2 == 0)
                         {
                             m_pOwner.m_Obj.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);

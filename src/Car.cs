@@ -104,8 +104,8 @@ public class Car
             if (n == 1)
             {
                 m_nSpeedFlag = 1;
-                this.m_nSpeed = (float)(UnityEngine.Random.Range(4.0f,8.0f) + m_RoadTemplate.m_nCar_Speed[m_nIndex]);
-                this.m_nCurrentSpeed = (float)(UnityEngine.Random.Range(4.0f, 9.0f) + m_RoadTemplate.m_nCar_Speed[m_nIndex]);
+                this.m_nSpeed = UnityEngine.Random.Range(4.0f,8.0f) + m_RoadTemplate.m_nCar_Speed[m_nIndex];
+                this.m_nCurrentSpeed = UnityEngine.Random.Range(4.0f, 9.0f) + m_RoadTemplate.m_nCar_Speed[m_nIndex];
             }
             else if (n == -1)
             {

@@ -122,8 +122,8 @@ public class Car
     public bool m_Create()
     {
         #region//添加模型位置,速度
-        int nMotoListIndex = m_RoadTemplate.m_nCar_List[m_nIndex];
-        m_Template = m_Client.m_ItemManager.m_GetTemplate(nMotoListIndex);
+        int nCarId = m_RoadTemplate.m_nCar_List[m_nIndex];
+        m_Template = m_Client.m_ItemManager.m_GetTemplate(nCarId);
         m_PathList = m_Win.m_Scene.m_PathList[m_nIndex % 4];
         m_nRoadDir = m_RoadTemplate.m_nDir;
 
@@ -147,13 +147,13 @@ public class Car
         #region//获得速度
         m_nCurrentSpeed = m_nSpeed;
 
-        float[] rst = m_RoadTemplate.m_nCar_Birth_Pos[m_nIndex];
+        float[] birthPos = m_RoadTemplate.m_nCar_Birth_Pos[m_nIndex];
 
         try
         {
-            m_nCurrentPos = (int)rst[0];
+            m_nCurrentPos = (int)birthPos[0];
             m_Obj.transform.position = m_PathList[m_nCurrentPos];
-            m_Obj.transform.localEulerAngles = new Vector3(0.0f, rst[1], 0.0f);
+            m_Obj.transform.localEulerAngles = new Vector3(0.0f, birthPos[1], 0.0f);
         }
         catch (System.IndexOutOfRangeException ex)
         {

@@ -11,7 +11,7 @@ public class GetRoadLenght
 
     float totalLenght;
 
-    RegistFunction Regist;
+    RegistFunction IsInRange;
 
     GameObject parentRoad;
     UISprite sprite;
@@ -97,11 +97,11 @@ public class GetRoadLenght
         
         if (bengin > end)
         {
-            Regist = m_IsLenghtOr;
+            IsInRange = m_IsLenghtOr;
         }
         else
         {
-            Regist = m_IsLenghtAnd;
+            IsInRange = m_IsLenghtAnd;
         }
 
         Renderer[] mesh = parentRoad.GetComponentsInChildren<Renderer>();
@@ -109,7 +109,7 @@ public class GetRoadLenght
         {
             int index = int.Parse(mesh[i].gameObject.name);
 
-            if (Regist(index))
+            if (IsInRange(index))
             {
                 lenght.Add(new Info(mesh[i].bounds.size.x, mesh[i].bounds.size.z));
                 totalLenght += mesh[i].bounds.size.z;
@@ -126,9 +126,9 @@ public class GetRoadLenght
         Debug.Log("总路程" + totalLenght); 
     }
 
-    public void m_SetFillAnount(float speed)
+    public void m_SetFillAnount(float distance)
     {
-        sprite.fillAmount += speed / totalLenght;
+        sprite.fillAmount += distance / totalLenght;
 
         if (sprite.fillAmount >= 0.7f && !IsShow)
         {

@@ -136,7 +136,7 @@ public class GetRoadLenght
             if (Client.m_GetInstance().m_SceneWin.m_Scene.m_Template.m_nType == 1)
             {
 				//到70%时， 仍排在第三或之后
-				if (Client.m_GetInstance().m_SceneWin.m_Scene.m_nRank >= 3)
+				if (Client.m_GetInstance().m_SceneWin.m_Scene.m_nRank >= Comm.RANK_LEVEL_THREE)
 				{
 					Client.m_GetInstance().m_SceneWin.m_bIsPase = true;
 					Client.m_GetInstance().m_ReviveWin.m_Init(1);

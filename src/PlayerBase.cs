@@ -552,7 +552,7 @@ public class LevelItem
    public int m_GetStar()
    {
        int nStarNum = 0;
-       if (m_nRanking <= 3 && m_nRanking >0)
+       if (m_nRanking <= Comm.RANK_LEVEL_THREE && m_nRanking >0)
            nStarNum += 4-m_nRanking;
        if (m_nFinishFlag == 1)//成功通过
            nStarNum += 2;
@@ -561,7 +561,7 @@ public class LevelItem
 
    public bool m_IsWin()
    {
-       if (m_nRanking <= 3 && m_nRanking !=0 && m_nFinishFlag == 1)
+       if (m_nRanking <= Comm.RANK_LEVEL_THREE && m_nRanking !=0 && m_nFinishFlag == 1)
            return true;
        return false;
    }

@@ -111,16 +111,16 @@ public class PlayerBase
             m_nCurrentMotoIndex = 0;
 
             //赠送第一条路
-            RoadTemplateManager template = Client.m_GetInstance().m_RoadTemplateManager;
-            for (int i = 0; i < template.m_List.Count;i++ )
+            RoadTemplateManager roadManager = Client.m_GetInstance().m_RoadTemplateManager;
+            for (int i = 0; i < roadManager.m_List.Count;i++ )
             {
-                LevelItem m_LevelItem = new LevelItem();
-                m_LevelItem.m_nID = ((RoadTemplate)template.m_List[i]).m_nId;
-                m_LevelItem.m_nState = (int)(LevelItem.LevelState.eLocking);
-                m_LevelItem.m_nTime = 0;
-                m_LevelItem.m_nFinishFlag = 0;
-                m_LevelItem.InitTemplate();
-                m_lLevelItems.Add(m_LevelItem);
+                LevelItem levelItem = new LevelItem();
+                levelItem.m_nID = ((RoadTemplate)roadManager.m_List[i]).m_nId;
+                levelItem.m_nState = (int)(LevelItem.LevelState.eLocking);
+                levelItem.m_nTime = 0;
+                levelItem.m_nFinishFlag = 0;
+                levelItem.InitTemplate();
+                m_lLevelItems.Add(levelItem);
             }
             m_lLevelItems[0].m_nState = (int)(LevelItem.LevelState.eOpen);
             SaveMotoItem();
@@ -336,9 +336,9 @@ public class PlayerBase
     //保存体力恢复时间
     public void SaveTime()
     {
-        System.DateTime start = System.DateTime.Now;
-        System.DateTime current = new System.DateTime(1970, 1, 1, 8, 0, 0);
-        System.TimeSpan time = start - current;
+        System.DateTime now = System.DateTime.Now;
+        System.DateTime epoch = new System.DateTime(1970, 1, 1, 8, 0, 0);
+        System.TimeSpan time = now - epoch;
         PlayerPrefs.SetInt("moto_physicl_time", (int)time.TotalSeconds);
         m_nGetPhysiclTime = (int)time.TotalSeconds;
     }
@@ -346,11 +346,11 @@ public class PlayerBase
     //更新体力恢复
     public System.TimeSpan UpDateEnergy()
     {
-        System.DateTime start = System.DateTime.Now;
-        System.DateTime current = new System.DateTime(1970, 1, 1, 8, 0, 0);
+        System.DateTime now = System.DateTime.Now;
+        System.DateTime lastTime = new System.DateTime(1970, 1, 1, 8, 0, 0);
 
-        current = current.AddSeconds(m_nGetPhysiclTime);
-        System.TimeSpan time = start - current;
+        lastTime = lastTime.AddSeconds(m_nGetPhysiclTime);
+        System.TimeSpan time = now - lastTime;
 
         int addNum = (int)(time.TotalSeconds / Comm.PHYSICL_ADD_TIME);
         if (addNum > 0)

@@ -73,11 +73,11 @@ public class RotationMoto : MonoBehaviour {
             headlight2 = transform.GetChild(0).Find("moto").Find("TurnNode").Find("headlight2").gameObject;
             if (headlight1 != null)
             {
-                float finalAngle = Vector3.Dot(screenOut, transform.forward.normalized);
-                float finalDir = Vector3.Dot(screenLeft, transform.forward.normalized);
-                float fAngle = Mathf.Acos(finalAngle) * Mathf.Rad2Deg;
+                float fCos = Vector3.Dot(screenOut, transform.forward.normalized);
+                float fSide = Vector3.Dot(screenLeft, transform.forward.normalized);
+                float fAngle = Mathf.Acos(fCos) * Mathf.Rad2Deg;
 
-                if (finalDir > 0)
+                if (fSide > 0)
                 {
                     //更加右偏
                     if (fAngle >= 100 && fAngle < 180)
@@ -104,7 +104,7 @@ public class RotationMoto : MonoBehaviour {
                         headlight2.renderer.material.SetColor("_Color", c);
                     }
                 }
-                else if (finalDir < 0)
+                else if (fSide < 0)
                 {
                     //更加左偏
                     if (fAngle >= 100 && fAngle < 180)

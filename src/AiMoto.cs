@@ -163,7 +163,7 @@ public class AiMoto
         if (m_nSpeedFlag == 0)
             {
             //每次加速不能超过2个
-            if (n == (int)SceneDefine.SPEED_TYPE.TYPE_AIMOTO_SPEED_UP && m_Scene.m_nAddSpeedCount <= 2)
+            if (n == (int)SceneDefine.SPEED_TYPE.TYPE_AIMOTO_SPEED_UP && m_Scene.m_nAddSpeedCount < 2)
         {
                 m_Scene.m_nAddSpeedCount++;
             m_nSpeedFlag = 1;

@@ -216,7 +216,6 @@ public class UIProperty : MonoBehaviour {
             if (m_nCurrentMotoIndex == 2)
             {
                 m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(15);
-                m_Client.m_PublicWin.m_ShowGiftInfo();
             }
             else
             {

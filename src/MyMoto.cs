@@ -404,6 +404,7 @@ public class MyMoto
         {
             m_nCurrentSpeed -= 1f;
             m_bNitrogenEnable = false;
+            m_nNitrogenEnableTime = 0f;
             if (m_nCurrentSpeed <= 0f)
             {
                 m_nCurrentSpeed = 0f;
@@ -979,11 +980,12 @@ public class MyMoto
         float fDis = nTimeCount * m_nCurrentSpeed * m_nSlow;
         Vector3 nextpos = pos + m_Obj.transform.forward * fDis;         
         collectPos.Set(nextpos.x, pos.y + 1.6f, nextpos.z);
-        if ( Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100f, 256) && bIsRank)
+        bool bGround = Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100f, 256);
+        if ( bGround && bIsRank)
         {
             m_Rank(fDis);          
         }
-        m_Obj.transform.position = new Vector3(nextpos.x, m_Hit.point.y + 0.5f, nextpos.z);
+        m_Obj.transform.position = new Vector3(nextpos.x, bGround ? m_Hit.point.y + 0.5f : pos.y, nextpos.z);
     }
 
     //----------------------------------------------------------------------------
@@ -1358,6 +1360,7 @@ public class MyMoto
         if (m_bNitrogenEnable)
         {
             m_bNitrogenEnable = false;
+            m_nNitrogenEnableTime = 0f;
             m_AddSpeed[1] = 0;
             m_Speed();
         }

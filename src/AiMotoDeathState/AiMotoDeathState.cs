@@ -155,8 +155,7 @@ namespace AiMotoDeathState
 				
 				if(m_nTick == 1)
 				{
-					if(m_pOwner.m_SubObj.transform.localEulerAngles.z >= (0.0f - 0.01f) && 
-					   m_pOwner.m_SubObj.transform.localEulerAngles.z <= (0.0f + 0.01f))
+					if(Mathf.Abs(Mathf.DeltaAngle(m_pOwner.m_SubObj.transform.localEulerAngles.z, 0.0f)) <= 0.01f)
 					{
 						m_nTick = 2;
 						
@@ -165,7 +164,7 @@ namespace AiMotoDeathState
 					else
 					{
 						//跟踪到目的车辆
-						float nAngle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z,
+						float nAngle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.localEulerAngles.z,
                                                				0.0f,
                                                				ref yVelocity,
                                                				1.0f * 0.1f);

@@ -56,8 +56,7 @@ namespace MyMotoState
                 if (m_nTick == 1)
                 {
                     // 如果还原完了
-                    if (m_pOwner.m_SubObj.transform.localEulerAngles.z >= -0.01f
-                        && m_pOwner.m_SubObj.transform.localEulerAngles.z <= 0.01f)
+                    if (Mathf.Abs(Mathf.DeltaAngle(m_pOwner.m_SubObj.transform.localEulerAngles.z, 0f)) <= 0.01f)
                     {
                         // 进入正确状态，然后手动矫正角度
                         m_nTick = 2;
@@ -65,7 +64,7 @@ namespace MyMotoState
                     }
                     else
                     {
-                        float Angle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, 0, ref yVelocity, 0.1f);
+                        float Angle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.localEulerAngles.z, 0, ref yVelocity, 0.1f);
                         m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, Angle);
                     }
                 }

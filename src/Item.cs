@@ -140,7 +140,7 @@ public class Item
                 }
             }
             else
-                Debug.LogError("道具取路面的方向错误"+ m_Obj.transform.eulerAngles+",m_nId="+ m_Template.m_nId+",m_nIndex="+ m_nIndex);
+                Debug.LogError("道具取路面的方向错误"+ (m_Obj != null ? m_Obj.transform.eulerAngles.ToString() : "null")+",m_nId="+ m_Template.m_nId+",m_nIndex="+ m_nIndex);
 
             if(m_Obj!=null)
                 m_Obj.name = (m_nIndex + 100).ToString();

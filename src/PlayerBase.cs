@@ -360,6 +360,12 @@ public class PlayerBase
                 UsePhysical(addNum);
             }
             SaveTime();
+            if (m_nPhysical < m_nMaxPhyscil)
+            {
+                //保留未满一点的恢复时间
+                m_nGetPhysiclTime -= (int)time.TotalSeconds % Comm.PHYSICL_ADD_TIME;
+                PlayerPrefs.SetInt("moto_physicl_time", m_nGetPhysiclTime);
+            }
             SaveCurrency();
         }
         else if (addNum < 0)

@@ -1350,6 +1350,7 @@ public class SceneWin : MonoBehaviour
 	public static string m_GetFlotString( float fTime )
 	{
 		string strText = string.Empty;
+		fTime = Mathf.Floor(fTime * 100f + 0.5f) / 100f;
 		
 		int second = (int)fTime/60;
 		if ( second < 10 )

@@ -404,7 +404,6 @@ public class MyMoto
         {
             m_nCurrentSpeed -= 1f;
             m_bNitrogenEnable = false;
-            m_nNitrogenEnableTime = 0f;
             if (m_nCurrentSpeed <= 0f)
             {
                 m_nCurrentSpeed = 0f;
@@ -462,6 +461,7 @@ public class MyMoto
             SoundManger.m_playAnotherMusic(Comm.SOUND_ADD_SPEED, true, 1);
 
             m_bNitrogenEnable = true;
+            m_nNitrogenEnableTime = 0f;
             m_AddSpeed[1] = Comm.ADDSPEED_AREAORNITROGEN[1];
             m_Speed();
         }
@@ -1360,7 +1360,6 @@ public class MyMoto
         if (m_bNitrogenEnable)
         {
             m_bNitrogenEnable = false;
-            m_nNitrogenEnableTime = 0f;
             m_AddSpeed[1] = 0;
             m_Speed();
         }
